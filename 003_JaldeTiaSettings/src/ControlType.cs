@@ -1,0 +1,7 @@
+using System;
+
+namespace JaldeTia.Settings
+{
+    [Serializable]
+    public enum ControlType { Button, Fader, Axe }
+}

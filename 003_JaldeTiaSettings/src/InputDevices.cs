@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using System.Xml.Serialization;
+using System.ComponentModel;
+
+namespace JaldeTia.Settings
+{
+    [Serializable]
+    public class InputDevices
+    {
+        public BindingList<Devices.MidiDev> midiDeviceList { get; set; }
+
+        public BindingList<Devices.JoystickDev> gamepadDeviceList { get; set; }
+
+        public Devices.KeyboardDev keyboardDevice { get; set; }
+
+        public InputDevices()
+        {
+            midiDeviceList = new BindingList<Devices.MidiDev>();
+            gamepadDeviceList = new BindingList<Devices.JoystickDev>();
+            keyboardDevice = new Devices.KeyboardDev();
+        }
+
+        public static InputDevices Load()
+        {
+            try
+            {
+                // Folder is created on load too, so a first run leaves the directory in place even
+                // when the file is missing.
+                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");                
+                if (!Directory.Exists(filePath)){
+                    Directory.CreateDirectory(filePath);
+                }
+
+                // A missing or corrupt file lands in the catch below and yields an empty
+                // configuration, with no sign to the caller.
+                StreamReader reader = new StreamReader(Path.Combine(filePath, "InputDevices.xml"));
+                XmlSerializer xmls = new XmlSerializer(typeof(InputDevices));
+
+                InputDevices br = (InputDevices)xmls.Deserialize(reader);
+                // Reader is closed only on success; if Deserialize throws, the file handle is left
+                // for the finalizer.
+                reader.Close();
+                return br;
+            }
+            catch
+            {
+                return new InputDevices();
+            }
+        }
+
+        public void Save()
+        {
+            try
+            {
+                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
+                if (!Directory.Exists(filePath))
+                {
+                    Directory.CreateDirectory(filePath);
+                }
+
+                // StreamWriter truncates the file at once, so a failed Serialize can leave it
+                // partial or empty, and the catch hides that.
+                StreamWriter writer = new StreamWriter(Path.Combine(filePath, "InputDevices.xml"));
+                XmlSerializer xmls = new XmlSerializer(typeof(InputDevices));
+
+                xmls.Serialize(writer, this);
+                writer.Close();
+            }
+            catch
+            {
+   
+            }
+
+        }
+    }
+}

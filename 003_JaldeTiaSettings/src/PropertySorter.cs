@@ -1,0 +1,49 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+
+namespace JaldeTia.Settings
+{
+    /// <summary>
+    /// Puts properties in PropertyOrder order in a property grid; properties with no attribute get
+    /// order 0 and so come before any ordered ones.
+    /// </summary>
+    public class PropertySorter : ExpandableObjectConverter
+     {
+       public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+       { 
+         return true; 
+       }
+
+       public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context,
+         object value, System.Attribute[] attributes)
+       {
+         PropertyDescriptorCollection pdc = 
+         TypeDescriptor.GetProperties(value, attributes);
+         ArrayList orderedProperties = new ArrayList();
+    
+         foreach (PropertyDescriptor pd in pdc)
+         {
+           Attribute attribute = pd.Attributes[typeof(PropertyOrderAttribute)];
+      
+           if(attribute != null)
+           {
+             PropertyOrderAttribute poa = (PropertyOrderAttribute)attribute;
+             orderedProperties.Add(new PropertyOrderPair(pd.Name, poa.Order));
+           }
+           else
+             orderedProperties.Add(new PropertyOrderPair(pd.Name, 0));
+         }
+
+         // Sort relies on PropertyOrderPair comparing by order; for ties its comparison decides
+         // the order.
+         orderedProperties.Sort();
+    
+         ArrayList propertyNames = new ArrayList();
+         foreach(PropertyOrderPair pop in orderedProperties)
+           propertyNames.Add(pop.Name);
+
+         return pdc.Sort((string[])propertyNames.ToArray(typeof(string)));
+       }
+     }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace JaldeTia.Settings
+{
+    [Serializable]
+    public class UserSettings
+    {
+        /// <summary>
+        /// Lazy singleton with no locking; it assumes first access from a single thread, such as
+        /// the UI thread.
+        /// </summary>
+        private static UserSettings instance;
+
+        public static UserSettings Instance
+        {
+            get
+            {
+                if (instance == null)
+                    instance = Load();
+                return instance;
+            }
+        }
+
+        /// <summary>
+        /// Public fields are written by XmlSerializer just like public properties.
+        /// </summary>
+        public string RegEmail = "";
+        public string RegKey = "";
+
+        private bool _midiAutoconnect;
+
+        public int PTSensitivity = 60;
+
+        public bool FKeyAutoEnable;
+        public bool MaxExtMIDIServiceDisableCheck;
+        public bool MaxExtMIDIServiceAutoStop;
+        public bool StartMinimized;
+
+        private static readonly XmlSerializer serial =
+            new XmlSerializer(typeof(UserSettings));
+
+        private UserSettings()
+        {
+        }
+
+        public bool MidiAutoconnect
+        {
+            get
+            {
+                return _midiAutoconnect;
+            }
+            set
+            {
+                // The event fires only on a real change; setting the same value raises nothing.
+                if (value != _midiAutoconnect)
+                {
+                    _midiAutoconnect = value;
+                    if (MidiAutoconnectChanged != null)
+                        MidiAutoconnectChanged(MidiAutoconnect, EventArgs.Empty);
+                }
+                else
+                    _midiAutoconnect = value;
+            }
+        }
+
+        public event EventHandler MidiAutoconnectChanged;
+
+        private static UserSettings Load()
+        {
+            try
+            {
+                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
+                if (!Directory.Exists(filePath))
+                {
+                    Directory.CreateDirectory(filePath);
+                }
+                
+                // Any failure, missing file included, returns defaults such as PTSensitivity 60.
+                StreamReader reader = new StreamReader(Path.Combine(filePath, "UserSettings.xml"));
+                UserSettings br = (UserSettings)serial.Deserialize(reader);
+                reader.Close();
+                return br;
+            }
+            catch
+            {
+                return new UserSettings();
+            }
+        }
+
+        public void Save()
+        {
+            try
+            {
+                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
+                if (!Directory.Exists(filePath))
+                {
+                    Directory.CreateDirectory(filePath);
+                }
+                
+                // The file is truncated before writing, and errors are swallowed, so a failed save
+                // can leave it damaged with no notice.
+                StreamWriter writer = new StreamWriter(Path.Combine(filePath, "UserSettings.xml"));
+                serial.Serialize(writer, this);
+                writer.Close();
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using JaldeTia;
+using System.Windows.Controls;
+using System.Windows;
+using static RALMEFEN.Constants;
+using System.Windows.Media;
+using RALMEFEN.Resolume;
+using System;
+using RALMEFEN.Tabs;
+using System.Diagnostics;
+using System.Drawing;
+using Color = System.Drawing.Color;
+using ColorTranslator = System.Drawing.ColorTranslator;
+
+namespace RALMEFEN.ViewModel
+{
+    /// <summary>
+    /// Toggle button that keeps its own on or off state and, when clicked, sends one OSC value for
+    /// each matching Resolume command entry before flipping its icon.
+    /// </summary>
+    public class Button_Toggle_Resosc : Button
+    {
+        private enum StateType { START, STOP }
+
+        private class colors
+        {
+            public colors() { }
+            public static readonly System.Windows.Media.Brush Grey = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 0, 0, 0));
+            public static readonly System.Windows.Media.Brush Black = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 0, 0, 0));
+            public static readonly System.Windows.Media.Brush Red = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 0, 0));
+        }
+
+        StateType buttonState = StateType.START;
+
+        public System.Windows.Controls.Primitives.Popup MyPopUp;
+
+        public Button_Toggle_Resosc()
+        {
+            // The popup must exist before it is subscribed to on the next line, because MyPopUp is
+            // null until ini_popup runs.
+            ini_popup();
+            MyPopUp.IsVisibleChanged += new System.Windows.DependencyPropertyChangedEventHandler(MyPopUp_IsVisibleChanged);
+            this.Click += new RoutedEventHandler(Button_Toggle_Click);
+
+            // Sets the START icon and colors as soon as the button is created.
+            set_text();
+
+        }
+
+        /// <summary>
+        /// STOP changes only the glyph and sizes, so the colors applied in START remain in place.
+        /// </summary>
+        private void set_text()
+        {
+
+            switch (buttonState)
+            {
+                case StateType.START:
+                    this.FontFamily = new System.Windows.Media.FontFamily("Segoe MDL2 Assets");
+                    this.Height = 30;
+                    this.Width = 40;
+                    this.FontSize = 25;
+                    this.Content = "\uECCA";
+                    // The hex string is read as ARGB and copied channel by channel into a WPF
+                    // brush; #FF393939 gives alpha 255 and grey channels of 57.
+                    System.Drawing.Color initialColor = System.Drawing.ColorTranslator.FromHtml("#FF393939");
+                    System.Drawing.Color initialColor2 = System.Drawing.ColorTranslator.FromHtml("#FFFFFFFF");
+                    this.Background = new SolidColorBrush(System.Windows.Media.Color.FromArgb(initialColor.A, initialColor.R, initialColor.G, initialColor.B));
+                    this.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(initialColor2.A, initialColor2.R, initialColor2.G, initialColor2.B));
+
+                    break;
+                case StateType.STOP:
+                    this.FontFamily = new System.Windows.Media.FontFamily("Segoe MDL2 Assets");
+                    this.Height = 30;
+                    this.Width = 40;
+                    this.FontSize = 25;
+                    this.Content = "\uECCB";
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sends before flipping the state: START sends 1 and moves to STOP, and STOP sends 0 and
+        /// moves to START.
+        /// </summary>
+        private void on_click(RALMEFEN.Resolume.Resolume.ResolumeComObject tag)
+        {
+            Debug.WriteLine("CLICK");
+            switch (buttonState)
+            {
+                case StateType.START:
+                    SendNoteOn(tag, true);
+                    buttonState = StateType.STOP;
+                    break;
+                case StateType.STOP:
+                    SendNoteOn(tag, false);
+                    buttonState = StateType.START;
+                    break;
+            }
+            set_text();
+        }
+
+        private void on_click(string tag)
+        {
+            Debug.WriteLine("Sent MIDI Preview:" + this.Tag?.ToString());
+            switch (buttonState)
+            {
+                case StateType.START:
+                    buttonState = StateType.STOP;
+                    break;
+                case StateType.STOP:
+                    buttonState = StateType.START;
+                    break;
+            }
+            set_text();
+        }
+
+        /// <summary>
+        /// Creates the OK and NO popup, centered on this button and hidden at first.
+        /// </summary>
+        void ini_popup()
+        {
+            Button _btnA = new Button();
+            _btnA.Content = "OK";
+            _btnA.Click += new RoutedEventHandler(_btnA_Click);
+
+            Button _btnB = new Button();
+            _btnB.Content = "NO";
+            _btnB.Click += new RoutedEventHandler(_btnB_Click);
+
+            StackPanel StackPanel_1 = new StackPanel();
+            StackPanel_1.Orientation = System.Windows.Controls.Orientation.Horizontal;
+            StackPanel_1.Children.Add(_btnA);
+            StackPanel_1.Children.Add(_btnB);
+
+            MyPopUp = new System.Windows.Controls.Primitives.Popup();
+            MyPopUp.Child = StackPanel_1;
+            MyPopUp.Placement = System.Windows.Controls.Primitives.PlacementMode.Center;
+            MyPopUp.PlacementTarget = this;
+            MyPopUp.PopupAnimation = System.Windows.Controls.Primitives.PopupAnimation.Slide;
+            MyPopUp.Visibility = Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// The port name comes from the entry's SelectedOption, and the value is always typed
+        /// "int".
+        /// </summary>
+        private void SendNoteOn(RALMEFEN.Resolume.Resolume.ResolumeComObject tag, bool noteon)
+        {
+            if (noteon)
+                Sample_BASS.MainWindow.SendMessage(tag.Command, 1, Constants.GetOSCPORTNamebySELECTOPT(tag.SelectedOption).ToString(), "int");
+            else
+                Sample_BASS.MainWindow.SendMessage(tag.Command, 0, Constants.GetOSCPORTNamebySELECTOPT(tag.SelectedOption).ToString(), "int");
+
+        }
+
+
+        private void _btnB_Click(object sender, RoutedEventArgs e)
+        {
+            // This is for NO In the popup messagebox
+            this.OnClick();
+        }
+
+        private void _btnA_Click(object sender, RoutedEventArgs e)
+        {
+            //This is for OK in the popup messagebox
+            this.OnClick();
+        }
+
+        private void MyPopUp_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        { System.Diagnostics.Debug.WriteLine("Popup Is Doing Something"); }
+
+        /// <summary>
+        /// Only this button raises this handler, so sender is this control.
+        /// </summary>
+        private void Button_Toggle_Click(object sender, RoutedEventArgs e)
+        {
+            Button btn = sender as Button;
+            String Tag = btn.Tag as String;
+            // Every entry in ResolumeComData whose Command equals the Tag toggles the state once.
+            // If nothing matches, nothing is sent and the state does not change.
+            foreach (var item in RALMEFEN.Resolume.Resolume.ResolumeComData)
+            {
+                if (item.Command.Equals(btn.Tag))
+                {
+                    var tag = item;
+                    on_click(tag);
+                }
+            }
+        }
+
+    }
+}
