@@ -1,0 +1,2 @@
+// Stand-in for SharpDX.DirectInput (placeholder, to be written).
+namespace SharpDX.DirectInput { }
