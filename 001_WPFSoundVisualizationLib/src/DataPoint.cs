@@ -13,7 +13,7 @@ namespace WPFSoundVisualizationLib
     /// It is serializable and tracks changes to <see cref="Point"/> and <see cref="EndPoint"/> properties by raising dedicated events.
     /// </remarks>
     [Serializable]
-    public class ScenariyPoints : INotifyPropertyChanged
+    public class DataPoint : INotifyPropertyChanged
     {
         #region Backing Fields
         /// <summary>

@@ -1,2 +1,0 @@
-// Stand-in for SharpDX.DirectInput (placeholder, to be written).
-namespace SharpDX.DirectInput { }
