@@ -52,6 +52,8 @@ public partial class FormFixtureFinder : UserControl
         foreach (DataGridViewRow row in this.dataGridView1.Rows)
         {
             row.Cells[0].Value = row.Index + 1;
+            // Mono formats a null combo cell as "", not as NullValue, so new rows start at ANY_OPTION.
+            row.Cells[1].Value = row.Cells[1].Value ?? ANY_OPTION;
         }
     }
     #endregion
