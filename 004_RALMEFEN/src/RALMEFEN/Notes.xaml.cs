@@ -185,6 +185,7 @@ namespace RALMEFEN
         private void AddNote_Click(object sender, RoutedEventArgs e)
         {
             NotesCollection.Instance.AddToNoteToCollection(notePad_octave.Text, notePad.Text, Chann.Text, notePad.Text, pointName.Text, notegroup.Text);
+            NotesCollection.Instance.SaveNotesCollection();
         }
 
 
@@ -319,11 +320,13 @@ namespace RALMEFEN
         private void GenerateAllNotes(object sender, RoutedEventArgs e)
         {
             GenerateAllNotes();
+            NotesCollection.Instance.SaveNotesCollection();
         }
 
         private void GenerateChanNotes_Click(object sender, RoutedEventArgs e)
         {
             GenerateNotesChan();        
+            NotesCollection.Instance.SaveNotesCollection();
         }
 
         private void dg_ClearClick(object sender, RoutedEventArgs e)
@@ -578,7 +581,7 @@ namespace RALMEFEN
         {
             if (OSCcollection.Instance.OSCcollectionData.Count>0)
             {
-                // Removes one OSC row at SelectedIndex per selected item. After that, the notes
+                // Removes one OSC row at SelectedIndex per selected item. After that, the OSC
                 // collection is saved.
                 int numItems = dtosc.SelectedItems.Count;
 
@@ -592,7 +595,7 @@ namespace RALMEFEN
 
                 }
 
-                NotesCollection.Instance.SaveNotesCollection();
+                OSCcollection.Instance.SaveNotesCollection();
             }
             else
             {

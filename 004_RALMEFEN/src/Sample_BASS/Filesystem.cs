@@ -61,9 +61,9 @@ namespace Sample_BASS
         {
             if (!File.Exists(file))
             {
-                // File.Create returns an open stream that is not closed here, so the file can stay
-                // locked until that stream is collected.
-                File.Create(file);
+                // File.Create returns an open stream; it is closed at once so the file can be saved
+                // to next.
+                File.Create(file).Close();
                 Console.WriteLine($"Filesystem: Create file: {file}");
             }
         }
@@ -77,7 +77,7 @@ namespace Sample_BASS
             if (!File.Exists("playlist.txt"))
             {
 
-                File.Create("playlist.txt");
+                File.Create("playlist.txt").Close();
             }
             else
             {

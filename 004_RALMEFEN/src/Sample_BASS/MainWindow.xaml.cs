@@ -50,6 +50,7 @@ using System.Windows.Shapes;
 using GrandMA2TelnetLibrary;
 using RALMEFEN.Core;
 using RALMEFEN.Onyx;
+using OnyWrapper;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using ResolumeResolume = RALMEFEN.Resolume.Resolume;
@@ -141,9 +142,9 @@ namespace Sample_BASS
         public RALMEFEN.ViewModel.Button_Toggle buttonToggle;
         public RALMEFEN.Onyx.OnyxClass onyxClass;
         private RALMEFEN.View.SelectCueDictionary SLD;
-        private GClass17 _gclass;
+        private MpcConnector _gclass;
         private OnyConnector _onyconnector;
-        private GClass8 _gclass2;
+        private ShowPlayerSettings _gclass2;
         private bool OnyxClassInit = false;
         private Dictionary<DataPoint, DispatcherTimer> _timers = new Dictionary<DataPoint, DispatcherTimer>();
 
@@ -238,7 +239,7 @@ namespace Sample_BASS
                     FileName = Path.GetFileNameWithoutExtension(FilePath);
                     Filesystem.LoadDataGrid(PlayList.GetFileName(FilePath));
                     TimeSpan time1 = TimeSpan.Parse(tab.SelectedSong.Duration);
-                    clockDisplay.Time = new TimeSpan(0, 0, time1.Hours, time1.Minutes, time1.Milliseconds);
+                    clockDisplay.Time = new TimeSpan(0, time1.Hours, time1.Minutes, time1.Seconds, time1.Milliseconds);
                     BassEngine.Instance.OpenFile(tab.SelectedSong.FilePath);
                     for (int i = 0; i < BassEngine.Instance.pointDt.Count; i++)
                     {
@@ -585,9 +586,9 @@ namespace Sample_BASS
             // settings.
             if (RALMEFEN.Properties.Settings.Default.Plugin_ONYX)
             {
-                GClass17 gClass = new GClass17();
+                MpcConnector gClass = new MpcConnector();
                 OnyConnector onyConnector = new OnyConnector();
-                GClass8 gClass2 = new GClass8();
+                ShowPlayerSettings gClass2 = new ShowPlayerSettings();
                 onyxClass = new RALMEFEN.Onyx.OnyxClass(gClass, onyConnector, gClass2);
             }
         }
@@ -1039,7 +1040,7 @@ namespace Sample_BASS
             ExpressionLightMenuItem.IsChecked = false;
             ExpressionLightMenuItem.IsEnabled = true;
             Resources.MergedDictionaries.Clear();
-            if (Filesystem.FileExist(Constants.oscports))Filesystem.CreateFile(Constants.oscports);
+            if (!Filesystem.FileExist(Constants.oscports))Filesystem.CreateFile(Constants.oscports);
 
             ResourceDictionary dictionary = Application.LoadComponent(new Uri("ExpressionDark.xaml", UriKind.Relative)) as ResourceDictionary;
             this.Resources.MergedDictionaries.Add(dictionary);
@@ -1411,7 +1412,7 @@ namespace Sample_BASS
         /// </summary>
         public static void SendMessage(String mess, String text)
         {
-            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, OSCport);
+            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), OSCport);
             OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
             OscBundle new1 = new OscBundle(ipLocalEndPoint);
             messageto.Append(text);
@@ -1423,7 +1424,7 @@ namespace Sample_BASS
             // missing leading slash is added, so "cue/1" goes out as "/cue/1".
             String findsymbol = mess.Substring(0, 1);
             if (!findsymbol.Equals("/")) mess = "/" + mess;
-            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, OSCport);
+            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), OSCport);
             OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
             OscBundle new1 = new OscBundle(ipLocalEndPoint);
             messageto.Append(text);
@@ -1433,7 +1434,7 @@ namespace Sample_BASS
         {
             String findsymbol = mess.Substring(0, 1);
             if (!findsymbol.Equals("/")) mess = "/" + mess;
-            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, OSCport);
+            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), OSCport);
             OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
             OscBundle new1 = new OscBundle(ipLocalEndPoint);
             messageto.Append(text);
@@ -1444,7 +1445,7 @@ namespace Sample_BASS
             return (float)value;
         }
         /// <summary>
-        /// portName "OSC" broadcasts on the port read from settings. Any other name is sent to
+        /// portName "OSC" sends to OSCAddress on the port read from settings. Any other name is sent to
         /// every configured port with that name, and nothing is sent if none matches. A malformed
         /// address in a matching entry makes IPAddress.Parse throw.
         /// </summary>
@@ -1454,7 +1455,7 @@ namespace Sample_BASS
             if (!findsymbol.Equals("/")) mess = "/" + mess;
             if (portName.Equals("OSC"))
             {
-                IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, RALMEFEN.Properties.Settings.Default.OSCPorts);
+                IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), RALMEFEN.Properties.Settings.Default.OSCPorts);
                 OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
                 OscBundle new1 = new OscBundle(ipLocalEndPoint);
                 // TypeData picks the OSC argument type. "int" and any unknown value go through
@@ -1522,7 +1523,7 @@ namespace Sample_BASS
             if (!findsymbol.Equals("/")) mess = "/" + mess;
             if (portName.Equals("OSC"))
             {
-                IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, RALMEFEN.Properties.Settings.Default.OSCPorts);
+                IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), RALMEFEN.Properties.Settings.Default.OSCPorts);
                 OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
                 OscBundle new1 = new OscBundle(ipLocalEndPoint);
                 messageto.Append(text);
@@ -1549,7 +1550,7 @@ namespace Sample_BASS
         {
             String findsymbol = mess.Substring(0, 1);
             if (!findsymbol.Equals("/")) mess = "/" + mess;
-            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Broadcast, port);
+            IPEndPoint ipLocalEndPoint = new IPEndPoint(IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), port);
             OscMessage messageto = new OscMessage(ipLocalEndPoint, mess);
             OscBundle new1 = new OscBundle(ipLocalEndPoint);
             messageto.Append(text);
@@ -2701,7 +2702,7 @@ namespace Sample_BASS
             {
                 if (btn.Tag.Equals(objHistory.Name))
                 {
-                    SLD = new RALMEFEN.View.SelectCueDictionary("text");
+                    SLD = new RALMEFEN.View.SelectCueDictionary(objHistory.Name);
                     SLD.Show();
                 }
             }

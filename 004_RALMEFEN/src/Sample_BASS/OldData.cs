@@ -4,7 +4,7 @@ using System.Windows;
 namespace Sample_BASS
 {
     [Serializable]
-    public class OldData
+    public class PointData
     {
         public string Fade { get; set; }
         public TimeSpan Point { get; set; }

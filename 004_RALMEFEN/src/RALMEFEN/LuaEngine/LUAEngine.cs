@@ -153,9 +153,9 @@ namespace RALMEFEN.LuaEngine
             }
             string fileName = lua.ToString(1);
             LUAEngine luaEngine = GetInstance(luaState);
-            // The file is run through Test, which starts a new chunk on the same Lua state from
-            // inside the running script.
-            luaEngine.Test(fileName);
+            // The file is read as Test reads it and run as a nested chunk on the running script's
+            // thread, so the Lua state is never used by two threads at once.
+            lua.DoString(luaEngine.ReadLuaFile(fileName));
             return 0;
         }
 
@@ -563,9 +563,9 @@ namespace RALMEFEN.LuaEngine
             string str = mess.Length > 0 ? mess.Substring(0, 1) : "";
             if (!str.Equals("/"))
                 mess = "/" + mess;
-            // The message goes to the broadcast address on the given port, carrying a single int
+            // The message goes to the OSCAddress setting on the given port, carrying a single int
             // argument.
-            System.Net.IPEndPoint endPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Broadcast, port);
+            System.Net.IPEndPoint endPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(RALMEFEN.Properties.Settings.Default.OSCAddress), port);
             OscMessage oscMessage = new OscMessage(endPoint, mess, (OscClient)null);
             oscMessage.Append(text);
             oscMessage.Send(endPoint);
@@ -586,7 +586,7 @@ namespace RALMEFEN.LuaEngine
                 string item = array[0];
                 if (!int.TryParse(array[1], out int result))
                 {
-                    Dispatcher.CurrentDispatcher.Invoke(delegate
+                    Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
                         MessageBox.Show("Octave format NOTE not valid!");
                     });
@@ -598,7 +598,7 @@ namespace RALMEFEN.LuaEngine
                 int num = array2.ToList().IndexOf(item);
                 if (num == -1)
                 {
-                    Dispatcher.CurrentDispatcher.Invoke(delegate
+                    Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
                         MessageBox.Show("Note name not valid!");
                     });
@@ -609,7 +609,7 @@ namespace RALMEFEN.LuaEngine
                 // tokens after the octave are ignored.
                 return result * NotePerOctave + num;
             }
-            Dispatcher.CurrentDispatcher.Invoke(delegate
+            Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
             {
                 MessageBox.Show("Octave format NOTE not valid!");
             });
@@ -632,7 +632,7 @@ namespace RALMEFEN.LuaEngine
             catch (Exception ex)
             {
                 Console.WriteLine("MidiSendNoteOn Error: " + ex.Message);
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
                     MessageBox.Show("MidiSendNoteOn Error: " + ex.Message, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                 });
@@ -658,7 +658,7 @@ namespace RALMEFEN.LuaEngine
             catch (Exception ex)
             {
                 Console.WriteLine("MidiSendNoteOff Error: " + ex.Message);
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
                     MessageBox.Show("MidiSendNoteOff Error: " + ex.Message, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                 });
@@ -681,7 +681,7 @@ namespace RALMEFEN.LuaEngine
                 if (!File.Exists(text2))
                 {
                     Console.WriteLine("Error: File not found: " + text2);
-                    Dispatcher.CurrentDispatcher.Invoke(() =>
+                    Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
                         MessageBox.Show("Error: File not found: " + text2, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                     });
@@ -767,7 +767,7 @@ namespace RALMEFEN.LuaEngine
             catch (Exception ex)
             {
                 Console.WriteLine("LUA Error: " + ex.Message);
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
                     MessageBox.Show("LUA Error: " + ex.Message, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                 });

@@ -1,10 +1,13 @@
 namespace RALMEFEN.Model
 {
     /// <summary>
-    /// Holds no state or behaviour; constructing it does nothing.
+    /// A named playlist and its songs, kept by PlaylistManager.
     /// </summary>
-    internal class Playlist
+    [System.Serializable]
+    public class Playlist
     {
         public Playlist() { }
+        public string Name { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<PlaylistManager.Song> Songs { get; set; } = new System.Collections.ObjectModel.ObservableCollection<PlaylistManager.Song>();
     }
 }

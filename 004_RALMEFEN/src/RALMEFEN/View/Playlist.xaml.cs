@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
-using System.Windows.TextFormatting;
+using System.Windows.Media.TextFormatting;
 using Clipboard = System.Windows.Clipboard;
 using ComboBox = System.Windows.Controls.ComboBox;
 using ContextMenu = System.Windows.Controls.ContextMenu;
@@ -54,7 +54,7 @@ namespace RALMEFEN.View
    
         private void PlList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] is PlaylistManager.Song song) PlaylistFiles.OnButtonClick(this, song);
         }
 
     }

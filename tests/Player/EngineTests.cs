@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using RALMEFEN;
+using RALMEFEN.MidiTimeCode;
+using RALMEFEN.Model;
+using RALMEFEN.Properties;
+using Sample_BASS;
+using WindowsFormsApplication1.cs;
+using Xunit;
+
+namespace Tests.Player
+{
+    [Collection("PlayerState")]
+    public class EngineTests
+    {
+        static EngineTests()
+        {
+            BassMidiPlayer.SendMidiEvent += sent => { };
+        }
+
+        static BassEngine Engine => BassEngine.Instance;
+
+        /// <summary>
+        /// A silent WAV: 8000 Hz, mono, 16 bit.
+        /// </summary>
+        static string Wav(double seconds)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p5-" + Guid.NewGuid().ToString("N") + ".wav");
+            int data = (int)(seconds * 16000);
+            using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + data); w.Write("WAVEfmt ".ToCharArray());
+                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
+                w.Write("data".ToCharArray()); w.Write(data); w.Write(new byte[data]);
+            }
+            return file;
+        }
+
+        static void Open(double seconds)
+        {
+            BassEngine.pointData.Clear();
+            Engine.OpenFile(Wav(seconds));
+        }
+
+        static string Capture(Action action)
+        {
+            TextWriter old = Console.Out;
+            StringWriter sw = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(sw));
+            try { action(); } finally { Console.SetOut(old); }
+            return sw.ToString();
+        }
+
+        [Fact]
+        public void OpenFile_Wav_GivesLengthAndCanPlay_MissingFileCannot()
+        {
+            Open(2.5);
+            Assert.Equal(2.5, Engine.ChannelLength, 3);
+            Assert.True(Engine.CanPlay);
+
+            Engine.OpenFile(Path.Combine(Path.GetTempPath(), "p5-missing.wav"));
+            Assert.False(Engine.CanPlay);
+            Assert.Equal(0d, Engine.ChannelLength);
+        }
+
+        [Fact]
+        public void AddPoint_PutsCueInTheOneList()
+        {
+            Open(2);
+            Engine.ChannelPosition = 1;
+            Engine.AddPoint("C 4", "intro", 2, 1, 250, "Кью");
+
+            Assert.Same(BassEngine.pointData, Engine.pointDt);
+            WPFSoundVisualizationLib.DataPoint cue = Assert.Single(Engine.pointDt);
+            Assert.Equal(TimeSpan.FromSeconds(1), cue.Point);
+            Assert.Equal(TimeSpan.FromSeconds(1.25), cue.EndPoint);
+            Assert.Equal(new object[] { "C 4", "intro", 2, 1 }, new object[] { cue.Note, cue.Comment, cue.Channel, cue.SelectedOption });
+        }
+
+        [Fact]
+        public void Play_PastMidiCueAndItsEnd_SendsNoteOnThenRelease_AndRaisesNoteSelectUpdate()
+        {
+            Open(2);
+            BassMidiPlayer.StartDevice(0);
+            Engine.AddPoint("C 4", "cue", 1, 1, TimeSpan.FromSeconds(0.1), TimeSpan.FromSeconds(0.3), 0);
+            List<TimeSpan> selected = new List<TimeSpan>();
+            EventHandler<BassEngine.NoteSelectEventArgs> handler = (s, e) => { selected.Add(e.Point); selected.Add(e.Endpoint); };
+            Engine.NoteSelectUpdate += handler;
+            string output = Capture(() =>
+            {
+                Engine.SetupSync();
+                Engine.Play();
+                Thread.Sleep(600);
+                Engine.Stop();
+            });
+            Engine.NoteSelectUpdate -= handler;
+
+            string[] midi = output.Split('\n').Where(l => l.Contains("MIDI OUT")).Select(l => l.Trim()).ToArray();
+            Assert.Equal(new[] { "MIDI OUT 0: NoteOn channel=1 data1=48 data2=65", "MIDI OUT 0: NoteOff channel=1 data1=48 data2=65" }, midi);
+            Assert.Equal(new[] { TimeSpan.FromSeconds(0.1), TimeSpan.FromSeconds(0.3) }, selected);
+        }
+
+        [Fact]
+        public void WriteDataGrid_ThenLoadDataGrid_GivesSameCues_ForANewTrack()
+        {
+            Constants.initApp();
+            string show = "p5-" + Guid.NewGuid().ToString("N");
+            Open(2);
+            Filesystem.LoadDataGrid(show);
+            Engine.AddPoint("C 4", "a", 1, 1, TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(1), 0);
+            Engine.AddPoint("/light/1", "b", 0d, 0d, "int", 0, 2, "b");
+            Filesystem.WriteDataGrid(show, Engine.pointDt);
+
+            BassEngine.pointData.Clear();
+            Filesystem.LoadDataGrid(show);
+
+            Assert.Equal(new[] { "/light/1|b|2|00:00:00|00:00:00", "C 4|a|1|00:00:00.5000000|00:00:01" },
+                Engine.pointDt.Select(p => string.Join("|", p.Note, p.Comment, p.SelectedOption, p.Point, p.EndPoint)));
+        }
+
+        [Fact]
+        public void LoadDataGrid_OldPointDataShow_LoadsThroughAddPointOldShow()
+        {
+            Constants.initApp();
+            string show = "p5-" + Guid.NewGuid().ToString("N");
+            Serializator.Serialize(Constants.pathShows + show + ".dat", new List<PointData>
+            {
+                new PointData { Note = "D 3", Comment = "old", Channel = 4, SelectedOption = 1, Point = TimeSpan.FromSeconds(2), EndPoint = TimeSpan.FromSeconds(3), Fade = "0" }
+            });
+            Open(4);
+
+            Filesystem.LoadDataGrid(show);
+
+            WPFSoundVisualizationLib.DataPoint cue = Assert.Single(BassEngine.pointData);
+            Assert.Equal("D 3|old|4|1|00:00:02|00:00:03", string.Join("|", cue.Note, cue.Comment, cue.Channel, cue.SelectedOption, cue.Point, cue.EndPoint));
+        }
+
+        [Fact]
+        public void PlaylistManager_AddsFileToPlaylist_AndReadsSavedPlaylistsBack()
+        {
+            string wav = Wav(3);
+            string file = Path.Combine(Path.GetTempPath(), "p5-" + Guid.NewGuid().ToString("N") + ".dat");
+            ObservableCollection<Playlist> playlists = new ObservableCollection<Playlist>();
+            PlaylistManager manager = new PlaylistManager();
+            manager.AddPlaylist(playlists, "Show");
+            manager.AddPlaylist(playlists, "Encore");
+            manager.AddFileToPlaylist(playlists, wav, "Encore");
+            manager.AddFileToPlaylist(playlists, wav, "");
+            PlaylistManager.SerializePlaylists(playlists, file);
+
+            ObservableCollection<Playlist> read = new ObservableCollection<Playlist> { new Playlist { Name = "Default" } };
+            Assert.Same(read, PlaylistManager.DeserializePlaylists(read, file));
+
+            Assert.Equal(new[] { "Show", "Encore" }, read.Select(p => p.Name));
+            PlaylistManager.Song song = Assert.Single(read[1].Songs);
+            Assert.Equal(wav, song.FilePath);
+            Assert.Equal(Path.GetFileNameWithoutExtension(wav), song.Name);
+            Assert.Equal(3, TimeSpan.Parse(song.Duration).TotalSeconds, 2);
+            Assert.Single(read[0].Songs);
+            Assert.Empty(PlaylistManager.DeserializePlaylists(read, file + ".missing"));
+        }
+
+        [Fact]
+        public void MidiTimecode_SendsEightQuarterFramesOfThePosition()
+        {
+            Open(3);
+            BassMidiPlayer.StartDevice(0);
+            MIDITINECODEGenerator generator = new MIDITINECODEGenerator(BassMidiPlayer._outDevice, 1);
+            Engine.ChannelPosition = 1.2;
+            string output = Capture(() =>
+            {
+                Constants.MTCEnable = true;
+                Engine.Play();
+                Thread.Sleep(100);
+                Constants.MTCEnable = false;
+                Engine.Stop();
+            });
+
+            // Timer ticks may overlap, so the pieces of one tick are looked for as a run.
+            int[] all = output.Split('\n').Where(l => l.Contains("MTCQuarterFrame"))
+                .Select(l => int.Parse(l.Substring(l.IndexOf("data1=") + 6).Split(' ')[0])).ToArray();
+            int[] data = Enumerable.Range(0, Math.Max(0, all.Length - 7)).Select(i => all.Skip(i).Take(8).ToArray())
+                .FirstOrDefault(run => run.Select(d => d >> 4).SequenceEqual(Enumerable.Range(0, 8)));
+            Assert.NotNull(data);
+            Assert.Equal(1, data[2] & 0x0F);
+            Assert.Equal(new[] { 0, 0, 0, 0, 0 }, data.Skip(3).Select(d => d & 0x0F));
+        }
+
+        [Fact]
+        public void ArtNetTimecode_SendsTimeCodePacketOfThePosition_ToTheSetAddress()
+        {
+            Settings.Default.ArtNetAddress = "127.0.0.1";
+            Settings.Default.ArtNet_FPS = 1;
+            Open(70);
+            Engine.ChannelPosition = 61.2;
+            byte[] packet;
+            using (UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, ArtNetTimecode.ArtNetTimecode.Port)))
+            {
+                listener.Client.ReceiveTimeout = 3000;
+                Thread sender = new Thread(ArtNetTimecode.ArtNetTimecode.StartTimeCodeArtnet) { IsBackground = true };
+                Engine.Play();
+                sender.Start();
+                IPEndPoint from = null;
+                try { packet = listener.Receive(ref from); }
+                finally { sender.Abort(); Engine.Stop(); }
+            }
+
+            Assert.Equal("Art-Net\0", System.Text.Encoding.ASCII.GetString(packet, 0, 8));
+            Assert.Equal(new byte[] { 0x00, 0x97, 0, 14 }, packet.Skip(8).Take(4));
+            Assert.InRange(packet[14], 5, 24);
+            Assert.Equal(new byte[] { 1, 1, 0, (byte)ArtNetTimecode.Types.EBU }, packet.Skip(15).Take(4));
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using radio42.Multimedia.Midi;
+using RALMEFEN.LuaEngine;
+using RALMEFEN.Properties;
+using ResolumeOscLib;
+using WindowsFormsApplication1.cs;
+using Xunit;
+
+namespace Tests.Player
+{
+    [Collection("PlayerState")]
+    public class LuaTests : IDisposable
+    {
+        private readonly UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        private int Port => ((IPEndPoint)listener.Client.LocalEndPoint).Port;
+
+        public LuaTests()
+        {
+            listener.Client.ReceiveTimeout = 5000;
+            Settings.Default.OSCAddress = "127.0.0.1";
+            Settings.Default.ResolumeAddress = "127.0.0.1";
+            Settings.Default.ResolumePort = Port;
+        }
+
+        public void Dispose() => listener.Close();
+
+        /// <summary>
+        /// Next OSC message as "address value".
+        /// </summary>
+        private string Receive()
+        {
+            IPEndPoint from = null;
+            byte[] data = listener.Receive(ref from);
+            int pos = 0;
+            string address = ReadString(data, ref pos);
+            string tags = ReadString(data, ref pos);
+            byte[] arg = data.Skip(pos).Take(4).Reverse().ToArray();
+            return address + " " + (tags == ",i" ? BitConverter.ToInt32(arg, 0).ToString() : BitConverter.ToSingle(arg, 0).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        private static string ReadString(byte[] data, ref int pos)
+        {
+            int end = Array.IndexOf(data, (byte)0, pos);
+            string s = Encoding.ASCII.GetString(data, pos, end - pos);
+            pos = (end / 4 + 1) * 4;
+            return s;
+        }
+
+        [Fact]
+        public async Task MidiNoteOnOff_ReachMidiOutWithNoteNumber()
+        {
+            BassMidiPlayer._outDevice = new MidiOutputDevice(0);
+            BassMidiPlayer._outDevice.Open();
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                await new LUAEngine().LuaCmd("MidiSendNoteOn(1, \"C# 4\") MidiSendNoteOff(1, \"C# 4\")");
+                // The Note Off goes out on a thread of its own.
+                for (int i = 0; i < 50 && !output.ToString().Contains("NoteOff channel"); i++) await Task.Delay(100);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                BassMidiPlayer._outDevice.Close();
+            }
+            Assert.Contains("NoteOn channel=1 data1=49 data2=65", output.ToString());
+            Assert.Contains("NoteOff channel=1 data1=49", output.ToString());
+        }
+
+        [Fact]
+        public async Task OscMessage_ReachesOscAddressWithIntArgument()
+        {
+            await new LUAEngine().LuaCmd($"OSCMessage(\"test\", 42, {Port})");
+            Assert.Equal("/test 42", Receive());
+        }
+
+        [Fact]
+        public async Task ExecFile_RunsScriptFromScriptsFolder()
+        {
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "p6test.lua"), $"OSCMessage(\"/file\", 7, {Port})");
+            await new LUAEngine().LuaCmd("ExecFile(\"p6test.lua\")");
+            Assert.Equal("/file 7", Receive());
+        }
+
+        [Fact]
+        public async Task WrongArguments_RaiseLuaError()
+        {
+            await new LUAEngine().LuaCmd($"local ok = pcall(MidiSendNoteOn, 1) OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
+            Assert.Equal("/ok 0", Receive());
+        }
+
+        [Fact]
+        public async Task Resolume_SetLayerOpacity_SendsAddressAndFloat()
+        {
+            using (ResolumeOscClient client = new ResolumeOscClient())
+                await client.SetLayerOpacityAsync(2, 0.5f);
+            Assert.Equal("/composition/layers/2/video/opacity 0.5", Receive());
+        }
+
+        [Fact]
+        public async Task Resolume_RunMasterOpacity_SendsSteppedValuesFromStartToEnd()
+        {
+            using (ResolumeOscClient client = new ResolumeOscClient())
+            {
+                client.SetAnimationSteps(4);
+                await client.RunMasterOpacityAsync(AnimationCurve.Linear, EffectPlayMode.Once, 0f, 1f, 0.2f, 1);
+            }
+            Assert.Equal(new[] { "0", "0.25", "0.5", "0.75", "1" }, Enumerable.Range(0, 5).Select(i => Receive().Split(' ')[1]));
+        }
+    }
+}
