@@ -205,10 +205,14 @@ public class JaldeTiaSettingsTests
         JoystickControlChangedEventArgs changed = null;
         handle.ControlChanged += (h, e) => changed = e;
         handle.StartAcquiring();
-        Func<bool> pump = () => { for (int i = 0; i < 200 && changed == null; i++) { Application.DoEvents(); Thread.Sleep(10); } return changed != null; };
-        Assert.False(pump());
+        // The polling timer's Tick, raised as the message loop raises it (Mono's loop does not tick it reliably).
+        object timer = typeof(JoystickHandle).GetField("joystickTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(handle);
+        Action tick = () => typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { EventArgs.Empty });
+        tick();
+        Assert.Null(changed);
         pad.Buttons[2] = true;
-        Assert.True(pump());
+        tick();
+        Assert.NotNull(changed);
         handle.StopAcquiring();
         Assert.Equal((2, true, "Button03"), (changed.buttonId, changed.pressed, changed.control.controlName));
     }
