@@ -45,18 +45,10 @@ namespace RALMEFEN.Tabs
             public int SelectedOption { get; set; }
         }
 
+        /// <summary>A chase cue list: the same members as a cue list.</summary>
         [Serializable]
-        public class OnyxCHASECollectionObject
+        public class OnyxCHASECollectionObject : OnyxCUECollectionObject
         {
-            public string Name { get; set; }
-            public int CueListID { get; set; }
-            public int VisCueListId { get; set; }
-            public int DispMode { get; set; }
-            public int PriorityLevel { get; set; }
-            public bool Tracking { get; set; }
-            public bool OverRideCueList { get; set; }
-            public List<select> Options { get; set; }
-            public int SelectedOption { get; set; }
         }
 
         public void SaveOnyFavorCollection()
