@@ -116,12 +116,22 @@ namespace Tests.Player
                 engine.ChannelPosition = 0.2;
                 engine.AddPoint("1.3", "Chorus", 0d, 0d, "5", 0, 5, "Chorus 3 COMMAND:Go");
                 engine.ChannelPosition = 0;
-                string log = Capture(() =>
+                // Each cue fires on its own timer tick, so the Onyx line may come after the grandMA2 Go.
+                StringWriter sw = new StringWriter();
+                TextWriter captured = TextWriter.Synchronized(sw), old = Console.Out;
+                Console.SetOut(captured);
+                string log = "";
+                try
                 {
                     engine.Play();
-                    for (int i = 0; i < 100 && !console.Received.Contains("Go Executor 1.3"); i++) Thread.Sleep(30);
+                    for (int i = 0; i < 100 && !(console.Received.Contains("Go Executor 1.3") && log.Contains("Onyx: Go CueList 4")); i++)
+                    {
+                        Thread.Sleep(30);
+                        lock (captured) log = sw.ToString();
+                    }
                     engine.Stop();
-                });
+                }
+                finally { Console.SetOut(old); }
                 BassEngine.pointData.Clear();
                 GrandMA2.client.Disconnect();
                 Assert.Contains("Onyx: Go CueList 4", log);
