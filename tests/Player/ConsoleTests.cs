@@ -21,9 +21,10 @@ namespace Tests.Player
         {
             TextWriter old = Console.Out;
             StringWriter sw = new StringWriter();
-            Console.SetOut(sw);
+            TextWriter captured = TextWriter.Synchronized(sw);
+            Console.SetOut(captured);
             try { action(); } finally { Console.SetOut(old); }
-            return sw.ToString();
+            lock (captured) return sw.ToString();
         }
 
         static void Point(int port, string login, string password)

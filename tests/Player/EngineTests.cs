@@ -52,9 +52,11 @@ namespace Tests.Player
         {
             TextWriter old = Console.Out;
             StringWriter sw = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(sw));
+            TextWriter captured = TextWriter.Synchronized(sw);
+            Console.SetOut(captured);
             try { action(); } finally { Console.SetOut(old); }
-            return sw.ToString();
+            // A timer thread may still be inside a WriteLine it began before the writer was put back.
+            lock (captured) return sw.ToString();
         }
 
         [Fact]
@@ -177,7 +179,7 @@ namespace Tests.Player
             {
                 Constants.MTCEnable = true;
                 Engine.Play();
-                Thread.Sleep(100);
+                Thread.Sleep(300);
                 Constants.MTCEnable = false;
                 Engine.Stop();
             });

@@ -59,12 +59,17 @@ namespace Tests.Player
             BassMidiPlayer._outDevice.Open();
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
+            TextWriter captured = TextWriter.Synchronized(output);
+            Console.SetOut(captured);
             try
             {
                 await new LUAEngine().LuaCmd("MidiSendNoteOn(1, \"C# 4\") MidiSendNoteOff(1, \"C# 4\")");
                 // The Note Off goes out on a thread of its own.
-                for (int i = 0; i < 50 && !output.ToString().Contains("NoteOff channel"); i++) await Task.Delay(100);
+                for (int i = 0; i < 50; i++)
+                {
+                    lock (captured) if (output.ToString().Contains("NoteOff channel")) break;
+                    await Task.Delay(100);
+                }
             }
             finally
             {
