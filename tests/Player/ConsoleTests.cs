@@ -17,16 +17,6 @@ namespace Tests.Player
     [Collection("PlayerState")]
     public class ConsoleTests
     {
-        static string Capture(Action action)
-        {
-            TextWriter old = Console.Out;
-            StringWriter sw = new StringWriter();
-            TextWriter captured = TextWriter.Synchronized(sw);
-            Console.SetOut(captured);
-            try { action(); } finally { Console.SetOut(old); }
-            lock (captured) return sw.ToString();
-        }
-
         static void Point(int port, string login, string password)
         {
             Settings.Default.GMA2IP = "127.0.0.1";
@@ -64,9 +54,9 @@ namespace Tests.Player
                 GrandMA2.client.Disconnect();
             }
             // Nothing listens on the port any more: init reports it instead of throwing.
-            string log = Capture(GrandMA2.GrandMA2Init);
+            string log = EngineTests.Capture(GrandMA2.GrandMA2Init);
             Assert.Contains("grandMA2:", log);
-            Assert.Contains("not connected", Capture(() => GrandMA2.GOExecutor("1.1")));
+            Assert.Contains("not connected", EngineTests.Capture(() => GrandMA2.GOExecutor("1.1")));
         }
 
         [Fact]
@@ -86,7 +76,7 @@ namespace Tests.Player
         public void SendMSG_MapsEachActionToItsConnectorCall()
         {
             new OnyxClass(new MpcConnector(), null, new ShowPlayerSettings());
-            string log = Capture(() => { for (int cmd = 1; cmd <= 6; cmd++) OnyxClass.SendMSG(7, cmd); });
+            string log = EngineTests.Capture(() => { for (int cmd = 1; cmd <= 6; cmd++) OnyxClass.SendMSG(7, cmd); });
             Assert.Equal(new[] { "Toggle", "Go", "Pause", "Release", "Back" },
                 log.Split(new[] { Environment.NewLine }, StringSplitOptions.None)
                    .Where(l => l.StartsWith("Onyx: ")).Select(l => l.Replace("Onyx: ", "").Replace(" CueList 7", "")));

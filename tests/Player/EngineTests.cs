@@ -48,7 +48,7 @@ namespace Tests.Player
             Engine.OpenFile(Wav(seconds));
         }
 
-        static string Capture(Action action)
+        internal static string Capture(Action action)
         {
             TextWriter old = Console.Out;
             StringWriter sw = new StringWriter();
