@@ -1,24 +1,14 @@
-using System.Windows.Forms;
-
 namespace JaldeTia.Controls.Buttons
 {
     /// <summary>
-    /// A flat button showing TextButton; a click on it raises this control's Click.
+    /// The flat OptionButton, with its text set as TextButton.
     /// </summary>
-    public class ImageButton : UserControl
+    public class ImageButton : OptionButton
     {
-        private Button button = new Button { Dock = DockStyle.Fill, FlatStyle = FlatStyle.Flat };
-
-        public ImageButton()
-        {
-            button.Click += (s, e) => OnClick(e);
-            Controls.Add(button);
-        }
-
         public string TextButton
         {
-            get { return button.Text; }
-            set { button.Text = value; }
+            get { return Text; }
+            set { Text = value; }
         }
     }
 }
