@@ -331,7 +331,7 @@ namespace Un4seen.Bass
                         if (s.Type == BASSSync.BASS_SYNC_POS ? s.Position >= stream.Checked && (s.Position < pos || end && s.Position <= pos) : end)
                             due.Add(new KeyValuePair<int, Sync>(pair.Key, s));
                     }
-                    stream.Checked = pos + 1;
+                    stream.Checked = pos;
                     if (end)
                     {
                         stream.Clock.Reset();
@@ -370,10 +370,12 @@ namespace Un4seen.Bass.Misc
             if (taps.Count > 1) BPM = 60000.0 * (taps.Count - 1) / (taps[taps.Count - 1] - taps[0]);
         }
 
+        /// <summary>
+        /// Resets what the counter analyses from audio, which this stand-in does not do; the tapped
+        /// beats and their BPM stay.
+        /// </summary>
         public void Reset(int samplerate)
         {
-            taps.Clear();
-            BPM = 0;
             SetSamperate(samplerate);
         }
 

@@ -85,17 +85,27 @@ namespace Tests.Player
             Assert.Equal(new object[] { "C 4", "intro", 2, 1 }, new object[] { cue.Note, cue.Comment, cue.Channel, cue.SelectedOption });
         }
 
+        /// <summary>
+        /// The cues are loaded before the track is opened, as the playlist does, and the second run
+        /// follows a delete re-synced the way the cue grid's delete handler does.
+        /// </summary>
         [Fact]
-        public void Play_PastMidiCueAndItsEnd_SendsNoteOnThenRelease_AndRaisesNoteSelectUpdate()
+        public void Play_PastMidiCuesAndTheirEnds_SendsNoteOnThenRelease_AlsoAfterADelete_AndRaisesNoteSelectUpdate()
         {
-            Open(2);
+            BassEngine.pointData.Clear();
             BassMidiPlayer.StartDevice(0);
             Engine.AddPoint("C 4", "cue", 1, 1, TimeSpan.FromSeconds(0.1), TimeSpan.FromSeconds(0.3), 0);
+            Engine.AddPoint("D 4", "cue", 1, 1, TimeSpan.FromSeconds(0.35), TimeSpan.FromSeconds(0.4), 0);
+            Engine.OpenFile(Wav(2));
             List<TimeSpan> selected = new List<TimeSpan>();
             EventHandler<BassEngine.NoteSelectEventArgs> handler = (s, e) => { selected.Add(e.Point); selected.Add(e.Endpoint); };
             Engine.NoteSelectUpdate += handler;
             string output = Capture(() =>
             {
+                Engine.Play();
+                Thread.Sleep(600);
+                Engine.Stop();
+                BassEngine.pointData.RemoveAt(0);
                 Engine.SetupSync();
                 Engine.Play();
                 Thread.Sleep(600);
@@ -103,9 +113,36 @@ namespace Tests.Player
             });
             Engine.NoteSelectUpdate -= handler;
 
-            string[] midi = output.Split('\n').Where(l => l.Contains("MIDI OUT")).Select(l => l.Trim()).ToArray();
-            Assert.Equal(new[] { "MIDI OUT 0: NoteOn channel=1 data1=48 data2=65", "MIDI OUT 0: NoteOff channel=1 data1=48 data2=65" }, midi);
-            Assert.Equal(new[] { TimeSpan.FromSeconds(0.1), TimeSpan.FromSeconds(0.3) }, selected);
+            string[] midi = output.Split('\n').Where(l => l.Contains("MIDI OUT")).Select(l => l.Trim().Substring(12)).ToArray();
+            Assert.Equal(new[] { "NoteOn channel=1 data1=48 data2=65", "NoteOff channel=1 data1=48 data2=65", "NoteOn channel=1 data1=50 data2=65",
+                "NoteOff channel=1 data1=50 data2=65", "NoteOn channel=1 data1=50 data2=65", "NoteOff channel=1 data1=50 data2=65" }, midi);
+            Assert.Equal(new[] { 0.1, 0.3, 0.35, 0.4, 0.35, 0.4 }.Select(TimeSpan.FromSeconds), selected);
+        }
+
+        /// <summary>
+        /// The tap button's call sequence: TapBeat, then Reset and SetSamperate.
+        /// </summary>
+        [Fact]
+        public void TappedBeats_GiveABpm_AndBeatPointsDuringPlayback()
+        {
+            Open(2);
+            Engine.pointBPMdt.Clear();
+            try
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    Engine._bpm.TapBeat();
+                    Engine._bpm.Reset(22400);
+                    Engine._bpm.SetSamperate(22400);
+                    Thread.Sleep(100);
+                }
+                Engine.Play();
+                Thread.Sleep(600);
+                Engine.Stop();
+                Assert.InRange(Engine._bpm.BPM, 400, 700);
+                Assert.InRange(Engine.pointBPMdt.Count, 3, 7);
+            }
+            finally { Engine._bpm = new Un4seen.Bass.Misc.BPMCounter(20, BassLike.HZ); }
         }
 
         [Fact]
@@ -141,6 +178,13 @@ namespace Tests.Player
 
             WPFSoundVisualizationLib.DataPoint cue = Assert.Single(BassEngine.pointData);
             Assert.Equal("D 3|old|4|1|00:00:02|00:00:03", string.Join("|", cue.Note, cue.Comment, cue.Channel, cue.SelectedOption, cue.Point, cue.EndPoint));
+
+            // A legacy .txt show: option, start, end, comment, OSC port and last time per cue.
+            File.WriteAllLines(Constants.pathShows + show + ".txt", new[] { "2", "00:00:01", "00:00:02", "c", "7", "last" });
+            Filesystem.LoadDataGrid(show);
+
+            cue = Assert.Single(BassEngine.pointData);
+            Assert.Equal("2|00:00:01|00:00:02|7|last", string.Join("|", cue.SelectedOption, cue.Point, cue.EndPoint, cue.PortOSC, cue.Comment));
         }
 
         [Fact]
@@ -169,11 +213,12 @@ namespace Tests.Player
         }
 
         [Fact]
-        public void MidiTimecode_SendsEightQuarterFramesOfThePosition()
+        public void MidiTimecode_SendsEightQuarterFramesOfThePosition_ToAPortOpenedAfterIt()
         {
             Open(3);
-            BassMidiPlayer.StartDevice(0);
+            BassMidiPlayer._outDevice = null;
             MIDITINECODEGenerator generator = new MIDITINECODEGenerator(BassMidiPlayer._outDevice, 1);
+            BassMidiPlayer.StartDevice(0);
             Engine.ChannelPosition = 1.2;
             string output = Capture(() =>
             {
@@ -195,8 +240,9 @@ namespace Tests.Player
         }
 
         [Fact]
-        public void ArtNetTimecode_SendsTimeCodePacketOfThePosition_ToTheSetAddress()
+        public void ArtNetTimecode_SendsTimeCodePacketOfThePosition_ToTheSetAddress_OnlyWhileEnabled()
         {
+            Settings.Default.ArtNet_Enable = false;
             Settings.Default.ArtNetAddress = "127.0.0.1";
             Settings.Default.ArtNet_FPS = 1;
             Open(70);
@@ -209,8 +255,15 @@ namespace Tests.Player
                 Engine.Play();
                 sender.Start();
                 IPEndPoint from = null;
-                try { packet = listener.Receive(ref from); }
-                finally { sender.Abort(); Engine.Stop(); }
+                try
+                {
+                    listener.Client.ReceiveTimeout = 500;
+                    Assert.Throws<SocketException>(() => listener.Receive(ref from));
+                    Settings.Default.ArtNet_Enable = true;
+                    listener.Client.ReceiveTimeout = 3000;
+                    packet = listener.Receive(ref from);
+                }
+                finally { sender.Abort(); Engine.Stop(); Settings.Default.ArtNet_Enable = false; }
             }
 
             Assert.Equal("Art-Net\0", System.Text.Encoding.ASCII.GetString(packet, 0, 8));

@@ -23,8 +23,9 @@ namespace ArtNetTimecode
         public const int Port = 6454;
 
         /// <summary>
-        /// Runs until the thread is aborted: while the engine plays, sends an ArtTimeCode packet of
-        /// its position every frame, at Settings.ArtNet_FPS, to Settings.ArtNetAddress.
+        /// Runs until the thread is aborted: while ArtNet_Enable is on and the engine plays, sends an
+        /// ArtTimeCode packet of its position every frame, at Settings.ArtNet_FPS, to
+        /// Settings.ArtNetAddress.
         /// </summary>
         public static void StartTimeCodeArtnet()
         {
@@ -35,7 +36,7 @@ namespace ArtNetTimecode
                 client.EnableBroadcast = true;
                 while (true)
                 {
-                    if (Sample_BASS.BassEngine.Instance.IsPlaying)
+                    if (RALMEFEN.Properties.Settings.Default.ArtNet_Enable && Sample_BASS.BassEngine.Instance.IsPlaying)
                     {
                         byte[] packet = TimeCodePacket(TimeSpan.FromSeconds(Sample_BASS.BassEngine.Instance.ChannelPosition), type);
                         client.Send(packet, packet.Length, target);

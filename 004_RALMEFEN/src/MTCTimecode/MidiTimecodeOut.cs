@@ -69,15 +69,14 @@ namespace MTCTimecode
         private long fullFrame_TotalTicks = 3;
         private object tcSyncLock = new object();
         private double eigthFullFrameMs = 8.0;
-        private MidiOutputDevice outDevice;
         private System.Timers.Timer TEvents;
 
         /// <summary>
-        /// Starts sending the timecode to the given device at the rate of the list index fpsIndex.
+        /// Starts sending the timecode at the rate of the list index fpsIndex, to the MIDI port
+        /// that BassMidiPlayer has open at each tick.
         /// </summary>
         public MidiTimecodeOut(MidiOutputDevice outDevice, int fpsIndex)
         {
-            this.outDevice = outDevice;
             SetEnabled(fpsIndex);
         }
 
@@ -486,37 +485,37 @@ namespace MTCTimecode
                 MidiShortMessage mtc0 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, MS[0], 0);
                 // All eight pieces go out in one call, in ascending order from 0 to 7. MTC
                 // receivers rebuild the time from the pieces in that sequence.
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc0);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc0);
 
                 // Sec1-Low Sec 4-bit LSB
                 MidiShortMessage mtc1 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, MS[1] + 16, 0);
                 // Adding 16 * n puts piece number n in the upper bits. Each value must stay within
                 // 0 to 15, or it spills into the piece number.
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc1);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc1);
 
                 // Sec2-Low Sec 4-bit MSB
                 MidiShortMessage mtc2 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetSeconds[0] + 32, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc2);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc2);
 
                 // Sec2-High Sec 4-bit LSB 
                 MidiShortMessage mtc3 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetSeconds[1] + 48, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc3);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc3);
 
                 // Min1-Low MSB 4bit
                 MidiShortMessage mtc4 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetMinutes[0] + 64, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc4);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc4);
 
                 // Min1-High LSB 4bit
                 MidiShortMessage mtc5 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetMinutes[1] + 80, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc5);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc5);
 
                 // Hr1-Low 4bit MSB
                 MidiShortMessage mtc6 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetHours[0] + 96, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc6);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc6);
 
                 // Hr-High 4bit LSB
                 MidiShortMessage mtc7 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetHours[1] + 112, 0);
-                BassMidiPlayer.SendMidiMessage(outDevice, mtc7);
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc7);
                 #endregion
             }
         }

@@ -22,7 +22,7 @@ namespace RALMEFEN
         public static readonly string OnyxFavorFile = Path.Combine(pathApp, "onyxfavorites.dat");
         public static string LicenseServer = "https://license.example/RALMEFENPlayer/auth";
         public static bool licenseable { get; set; }
-        public static bool showdeazmatch = false;
+        public static bool showdeazmatch => !licenseable;
         public static string licstring = "Demo version: only one file can be added to the playlist.";
         public static int MIDIFPS { get; set; }
         public static bool EditPlay { get; private set; }

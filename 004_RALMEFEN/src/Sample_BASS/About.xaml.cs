@@ -185,7 +185,7 @@ namespace Sample_BASS
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            if (Constants.licenseable)
+            if (!Constants.licenseable)
             {
                 MessageBox.Show("Please register license");
                 Environment.Exit(0);
@@ -210,7 +210,7 @@ namespace Sample_BASS
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (Constants.licenseable)
+            if (!Constants.licenseable)
             {
                 MessageBox.Show("Please register license");
                 Environment.Exit(0);

@@ -180,6 +180,7 @@ namespace Sample_BASS
                 ChannelLength = Bass.BASS_ChannelBytes2Seconds(handle, Bass.BASS_ChannelGetLength(handle));
                 BassLike.SetVolume(handle, BassLike.volume);
                 Bass.BASS_ChannelSetSync(handle, BASSSync.BASS_SYNC_END, 0, endSync, IntPtr.Zero);
+                SetupSync();
                 try
                 {
                     FileTag = TagLib.File.Create(path);

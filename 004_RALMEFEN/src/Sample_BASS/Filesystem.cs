@@ -269,7 +269,7 @@ namespace Sample_BASS
                 string comment = "";
                 string portOsc = "";
                 string timelast = "";
-                using (System.IO.StreamReader reader = new System.IO.StreamReader("SHOWS/" + ShowName + ".txt"))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(RALMEFEN.Constants.pathShows + ShowName + ".txt"))
                 {
                     string positionXsta;
                     int i = 0;

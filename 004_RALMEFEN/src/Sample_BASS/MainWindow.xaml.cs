@@ -632,11 +632,11 @@ namespace Sample_BASS
         }
         #endregion
         /// <summary>
-        /// Runs on a thread-pool thread every 60 s.
+        /// Runs on a thread-pool thread every 60 s; the check runs on the window's dispatcher.
         /// </summary>
         private void TimerEndProg(Object sender, ElapsedEventArgs e)
         {
-            checkLic();
+            Dispatcher.Invoke(checkLic);
         }
 
 
@@ -1578,7 +1578,7 @@ namespace Sample_BASS
             {
                 MessageBox.Show("No items to delete", "No items", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
-            BassEngine.Instance.ClearEngine();
+            BassEngine.Instance.SetupSync();
         }
 
 

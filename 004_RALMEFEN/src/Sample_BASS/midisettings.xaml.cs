@@ -96,9 +96,9 @@ namespace Sample_BASS
             txtOscPortBroadcast.Text = RALMEFEN.Properties.Settings.Default.OSCPorts.ToString();
 
 
-            // MidiPortIN is stored one-based, but ListMidiOut's index is overwritten just below by
-            // MidiPortOUT, so only the last assignment counts.
-            ListMidiOut.SelectedIndex = RALMEFEN.Properties.Settings.Default.MidiPortIN - 1;
+            // MidiPortIN is the device id, which is its index in ListMidiOut; MidiPortOUT holds the
+            // same port, so the assignments below agree.
+            ListMidiOut.SelectedIndex = RALMEFEN.Properties.Settings.Default.MidiPortIN;
 
             lastmiditimecodeout = tcin;
             var h = RALMEFEN.Properties.Settings.Default.MidiPortOUT;
@@ -146,9 +146,10 @@ namespace Sample_BASS
             // and the window open.
             RALMEFEN.Properties.Settings.Default.OscInputPort = Convert.ToInt32(txtOscinputPort.Text);
             RALMEFEN.Properties.Settings.Default.MidiAutoConnect = (bool)CheckboxStartUp.IsChecked;
-            // Stored one-based to match the index passed to StartDevice below: list index 0
-            // becomes 1.
-            RALMEFEN.Properties.Settings.Default.MidiPortIN = ListMidiOut.SelectedIndex + 1;    
+            // Stored as the device id passed to StartDevice below: ListMidiOut lists the devices in
+            // GetMidiDevice order.
+            RALMEFEN.Properties.Settings.Default.MidiPortIN = ListMidiOut.SelectedIndex;
+            RALMEFEN.Properties.Settings.Default.MidiPortOUT = ListMidiOut.SelectedIndex;
             RALMEFEN.Properties.Settings.Default.OSCPorts = Convert.ToInt32(txtOscPortBroadcast.Text);
 
             if (lastmidiout != ListMidiOut.SelectedIndex && BassMidiPlayer._outDevice != null)
@@ -162,7 +163,7 @@ namespace Sample_BASS
             RALMEFEN.Properties.Settings.Default.Save();
             
           
-           BassMidiPlayer.StartDevice(ListMidiOut.SelectedIndex + 1);
+           BassMidiPlayer.StartDevice(ListMidiOut.SelectedIndex);
             MainWindow.OSCport = Convert.ToInt32(txtOscPortBroadcast.Text);
          
                 Close();
@@ -228,7 +229,7 @@ namespace Sample_BASS
             Console.WriteLine("ARTNET TIMECODE RESTART");
             if(senderThread == null)
             {
-             // The sender starts regardless of the Art-Net checkbox value.
+             // The sender sends only while the ArtNet_Enable setting is on.
              senderThread = new Thread(ArtNetTimecode.ArtNetTimecode.StartTimeCodeArtnet) { Name = "Aet-Net Sender" };
              senderThread.Start();
             }
