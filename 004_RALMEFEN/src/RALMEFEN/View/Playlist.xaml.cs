@@ -57,6 +57,12 @@ namespace RALMEFEN.View
             if (e.AddedItems.Count > 0 && e.AddedItems[0] is PlaylistManager.Song song) PlaylistFiles.OnButtonClick(this, song);
         }
 
+        private void Rename_Click(object sender, RoutedEventArgs e)
+        {
+            var list = (System.Windows.Controls.ListView)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
+            if (list.SelectedItem is PlaylistManager.Song song) new Dialogs.Rename { Name = song.Name, NameID = list.SelectedIndex, PlaylistName = ((Model.Playlist)list.DataContext).Name, Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
     }
 
    
