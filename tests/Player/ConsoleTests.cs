@@ -62,8 +62,9 @@ namespace Tests.Player
         [Fact]
         public void OnyxClass_SortsCueListsByDisplayMode()
         {
-            OnyxClass onyx = new OnyxClass(new MpcConnector(), null, new ShowPlayerSettings());
-            onyx.InitOnyx();
+            // Each plugin toggle builds another OnyxClass.
+            new OnyxClass(new MpcConnector(), null, new ShowPlayerSettings());
+            new OnyxClass(new MpcConnector(), null, new ShowPlayerSettings());
             OnyxCollection c = OnyxCollection.Instance;
             Assert.Equal(new[] { "Opening", "Blackout" }, c.OnyxCUECollectionData.Select(o => o.Name));
             Assert.Equal(new[] { "Strobe chase" }, c.OnyxCHASECollectionData.Select(o => o.Name));

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using radio42.Multimedia.Midi;
 using RALMEFEN.LuaEngine;
 using RALMEFEN.Properties;
-using ResolumeOscLib;
 using WindowsFormsApplication1.cs;
 using Xunit;
 
@@ -47,7 +46,7 @@ namespace Tests.Player
         private static string ReadString(byte[] data, ref int pos)
         {
             int end = Array.IndexOf(data, (byte)0, pos);
-            string s = Encoding.ASCII.GetString(data, pos, end - pos);
+            string s = Encoding.UTF8.GetString(data, pos, end - pos);
             pos = (end / 4 + 1) * 4;
             return s;
         }
@@ -81,10 +80,11 @@ namespace Tests.Player
         }
 
         [Fact]
-        public async Task OscMessage_ReachesOscAddressWithIntArgument()
+        public async Task OscMessage_ReachesOscAddressWithIntArgument_CyrillicIntact()
         {
-            await new LUAEngine().LuaCmd($"OSCMessage(\"test\", 42, {Port})");
+            await new LUAEngine().LuaCmd($"OSCMessage(\"test\", 42, {Port}) OSCMessage(\"/сцена/1\", 1, {Port})");
             Assert.Equal("/test 42", Receive());
+            Assert.Equal("/сцена/1 1", Receive());
         }
 
         [Fact]
@@ -107,19 +107,14 @@ namespace Tests.Player
         [Fact]
         public async Task Resolume_SetLayerOpacity_SendsAddressAndFloat()
         {
-            using (ResolumeOscClient client = new ResolumeOscClient())
-                await client.SetLayerOpacityAsync(2, 0.5f);
+            await new LUAEngine().LuaCmd("SetLayerOpacity(2, 0.5)");
             Assert.Equal("/composition/layers/2/video/opacity 0.5", Receive());
         }
 
         [Fact]
         public async Task Resolume_RunMasterOpacity_SendsSteppedValuesFromStartToEnd()
         {
-            using (ResolumeOscClient client = new ResolumeOscClient())
-            {
-                client.SetAnimationSteps(4);
-                await client.RunMasterOpacityAsync(AnimationCurve.Linear, EffectPlayMode.Once, 0f, 1f, 0.2f, 1);
-            }
+            await new LUAEngine().LuaCmd("SetAnimationSteps(4) RunMasterOpacity(\"Linear\", \"Once\", 0.0, 1.0, 0.2, 1)");
             Assert.Equal(new[] { "0", "0.25", "0.5", "0.75", "1" }, Enumerable.Range(0, 5).Select(i => Receive().Split(' ')[1]));
         }
     }

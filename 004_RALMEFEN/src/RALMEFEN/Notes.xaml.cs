@@ -573,8 +573,9 @@ namespace RALMEFEN
 
         private void AddOscBtn_Click(object sender, RoutedEventArgs e)
         {
-            // Data1 and Data2 are parsed both as int and as double. Non-numeric text throws here.
-            OSCcollection.Instance.AddToOSCToCollection(txtBoxName.Text, System.Drawing.Color.Red, Convert.ToInt32(txtOSCData1.Text), Convert.ToInt32(txtOSCData2.Text), Convert.ToDouble(txtOSCData1.Text), Convert.ToDouble(txtOSCData2.Text), txtBoxCmd.Text, txtBoxDesc.Text, "Кью", typeData.SelectedItem.ToString(), PortOsc.SelectedIndex);
+            // Data1 and Data2 are parsed as double, the int pair being their whole part. Non-numeric
+            // text throws here.
+            OSCcollection.Instance.AddToOSCToCollection(txtBoxName.Text, System.Drawing.Color.Red, (int)Convert.ToDouble(txtOSCData1.Text), (int)Convert.ToDouble(txtOSCData2.Text), Convert.ToDouble(txtOSCData1.Text), Convert.ToDouble(txtOSCData2.Text), txtBoxCmd.Text, txtBoxDesc.Text, "Кью", typeData.SelectedItem.ToString(), PortOsc.SelectedIndex);
         }
 
         private void MenuItem_Click(object sender, RoutedEventArgs e)

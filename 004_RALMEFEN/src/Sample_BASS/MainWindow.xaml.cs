@@ -1179,9 +1179,8 @@ namespace Sample_BASS
             // Index 1 is OSC, and the cue is stored with port option 0.
             if (SelectionOpt.SelectedIndex == 1) OSCcollection.Instance.AddToOSCToCollection(pointName.Text, System.Drawing.Color.Red, pointName.Text, pointName.Text, "Кью", 0);
             // SelectionOpt index 3 is ONYX and index 4 onward are the named OSC ports, so the OSC
-            // collection gets SelectedIndex - 2. ONYX becomes 1 and the first named port becomes
-            // 2.
-            if (SelectionOpt.SelectedIndex > 2) OSCcollection.Instance.AddToOSCToCollection(pointName.Text, System.Drawing.Color.Red, pointName.Text, pointName.Text, "Кью", SelectionOpt.SelectedIndex - 2);
+            // collection gets SelectedIndex - 3: the first named port becomes option 1.
+            if (SelectionOpt.SelectedIndex > 3) OSCcollection.Instance.AddToOSCToCollection(pointName.Text, System.Drawing.Color.Red, pointName.Text, pointName.Text, "Кью", SelectionOpt.SelectedIndex - 3);
             // The point type is SelectedIndex + 1: MIDI 1, OSC 2, LUA 3, ONYX 4, and named ports
             // from 5. A point is added only while the engine can play or is playing.
             if (bassEngine.CanPlay || bassEngine.IsPlaying)
@@ -1193,7 +1192,7 @@ namespace Sample_BASS
                 // still added below.
                 if (history.Name.Equals(pointName.Text)) MessageBox.Show("Name " + pointName.Text + "  already in use", "Alert", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            History.Instance.AddToHistory(SelectionOpt.SelectedIndex + 1, pointName.Text, notePad.Text + " " + notePad_octave.Text, Chann.Text, DateTime.Today);
+            History.Instance.AddToHistory(SelectionOpt.SelectedIndex + 1, pointName.Text, SelectionOpt.SelectedIndex == 0 ? notePad.Text + " " + notePad_octave.Text : pointName.Text, Chann.Text, DateTime.Today);
             this.DataContext = this;
             SaveHistory();
             Filesystem.WriteDataGrid(PlayList.GetFileName(FilePath), BassEngine.Instance.pointDt);

@@ -56,6 +56,7 @@ namespace RALMEFEN.LuaEngine
         public LUAEngine()
         {
             _luaState = new Lua(openLibs: true);
+            _luaState.Encoding = System.Text.Encoding.UTF8;
             _delegates = new List<LuaFunction>();
             _resolumeClient = new ResolumeOscClient();
             Commands = new System.Collections.ObjectModel.ObservableCollection<LuaCommand>();

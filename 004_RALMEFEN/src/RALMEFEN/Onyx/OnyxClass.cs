@@ -33,6 +33,7 @@ namespace RALMEFEN.Onyx
 
             onyCon = new OnyConnector();
             onystart = true;
+            ResetCollection();
             CollectionData();
         }
         public void InitOnyx()

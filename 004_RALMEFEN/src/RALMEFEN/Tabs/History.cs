@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Linq;
 using Sample_BASS;
 using WPFSoundVisualizationLib;
 
@@ -56,7 +55,7 @@ namespace RALMEFEN.Tabs
                 Channel = channel,
                 SelectedOption = selectedOption,
                 DT = date,
-                Options = GetOptions()
+                Options = Constants.GetSelect()
             });
         }
 
@@ -65,7 +64,7 @@ namespace RALMEFEN.Tabs
         /// </summary>
         public void LoadHistory()
         {
-            if (!File.Exists(Constants.HistoryFile) || new FileInfo(Constants.HistoryFile).Length == 0) return;
+            if (Filesystem.Length(Constants.HistoryFile) == 0) return;
             HistoryData.Clear();
             foreach (HistoryObject h in Serializator.Deserialize<ObservableCollection<HistoryObject>>(Constants.HistoryFile))
                 HistoryData.Add(h);
@@ -77,7 +76,7 @@ namespace RALMEFEN.Tabs
         public static void UpdateHistoryOptions()
         {
             foreach (HistoryObject h in Instance.HistoryData)
-                h.Options = GetOptions();
+                h.Options = Constants.GetSelect();
         }
 
         /// <summary>
@@ -90,11 +89,6 @@ namespace RALMEFEN.Tabs
             if (!Directory.Exists(dir)) return;
             foreach (string file in Directory.GetFiles(dir, "*.lua"))
                 LuaFileData.Add(new LuaFileObject { Name = System.IO.Path.GetFileName(file), Path = file });
-        }
-
-        private static List<select> GetOptions()
-        {
-            return Constants.GetSelect().Select(s => new select { selectId = s.selectId, Port = s.Port, TeamName = s.TeamName, TypeId = s.TypeId }).ToList();
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.IO;
 using Sample_BASS;
 
 namespace RALMEFEN.Tabs
@@ -94,7 +93,7 @@ namespace RALMEFEN.Tabs
 
         public void NoteCollectionLoad()
         {
-            if (!File.Exists(Constants.NotesFile) || new FileInfo(Constants.NotesFile).Length == 0) return;
+            if (Filesystem.Length(Constants.NotesFile) == 0) return;
             ObservableCollection<NotesCollectionObject>[] lists = Serializator.Deserialize<ObservableCollection<NotesCollectionObject>[]>(Constants.NotesFile);
             CollectionNoteData.Clear();
             ObservableCollection<NotesCollectionObject>[] own = { CollectionNoteData, CollectionCueData, CollectionFlashData, CollectionEnableData };

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using Sample_BASS;
 using WPFSoundVisualizationLib;
 
@@ -65,7 +64,7 @@ namespace RALMEFEN.Tabs
         /// </summary>
         public void LoadOSCPorts()
         {
-            if (!File.Exists(Constants.oscports) || new FileInfo(Constants.oscports).Length == 0) return;
+            if (Filesystem.Length(Constants.oscports) == 0) return;
             ObservableCollection<OscPort> ports = Serializator.Deserialize<ObservableCollection<OscPort>>(Constants.oscports);
             PortsOSC.Clear();
             foreach (OscPort p in ports)
@@ -122,7 +121,7 @@ namespace RALMEFEN.Tabs
 
         public void OSCCollectionLoad()
         {
-            if (!File.Exists(Constants.OSCLibraryFile) || new FileInfo(Constants.OSCLibraryFile).Length == 0) return;
+            if (Filesystem.Length(Constants.OSCLibraryFile) == 0) return;
             ObservableCollection<OSCcollectionDataObject> data = Serializator.Deserialize<ObservableCollection<OSCcollectionDataObject>>(Constants.OSCLibraryFile);
             OSCcollectionData.Clear();
             foreach (OSCcollectionDataObject o in data)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using Sample_BASS;
 
 namespace RALMEFEN.Tabs
@@ -58,7 +57,7 @@ namespace RALMEFEN.Tabs
 
         public void OnyFavorCollectionLoad()
         {
-            if (!File.Exists(Constants.OnyxFavorFile) || new FileInfo(Constants.OnyxFavorFile).Length == 0) return;
+            if (Filesystem.Length(Constants.OnyxFavorFile) == 0) return;
             ObservableCollection<OnyxCUECollectionObject> data = Serializator.Deserialize<ObservableCollection<OnyxCUECollectionObject>>(Constants.OnyxFavorFile);
             OnyxFavorCollectionData.Clear();
             foreach (OnyxCUECollectionObject o in data)
