@@ -59,12 +59,14 @@ public class JaldeTiaSettingsTests
 
         File.WriteAllText(file, "<InputDevices><midiDeviceList>");
         Assert.Empty(InputDevices.Load().midiDeviceList);
+        devices.Save();
+        Assert.Single(InputDevices.Load().midiDeviceList);
     }
 
     [Fact]
     public void UserSettings_DefaultsSaveLoad_AndChangeEventOnlyOnRealChange()
     {
-        SettingsFile("UserSettings.xml");
+        string file = SettingsFile("UserSettings.xml");
         var load = typeof(UserSettings).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static);
         var s = (UserSettings)load.Invoke(null, null);
         Assert.Equal(60, s.PTSensitivity);
@@ -80,6 +82,11 @@ public class JaldeTiaSettingsTests
         var fresh = (UserSettings)load.Invoke(null, null);
         Assert.Equal(75, fresh.PTSensitivity);
         Assert.True(fresh.MidiAutoconnect);
+
+        File.WriteAllText(file, "<UserSettings>");
+        Assert.Equal(60, ((UserSettings)load.Invoke(null, null)).PTSensitivity);
+        fresh.Save();
+        Assert.Equal(75, ((UserSettings)load.Invoke(null, null)).PTSensitivity);
     }
 
     [Fact]
@@ -88,6 +95,7 @@ public class JaldeTiaSettingsTests
         Assert.Equal("", new Function("None", false, new TextParams(), null).ToString());
         Assert.Equal("Go", new Function("Go", false, null, null).ToString());
         Assert.Equal("Osc(\"/go\")", new Function("Osc", false, new TextParams { Address = "/go" }, null).ToString());
+        Assert.Equal("GoToBank(3)", new Function("GoToBank", false, new GoToBankParameters { BankNumber = 3 }, null).ToString());
     }
 
     [Fact]
@@ -180,7 +188,8 @@ public class JaldeTiaSettingsTests
     {
         var copy = ObjectCopier.Clone(new GoToBankParameters { BankNumber = 9 });
         Assert.Equal(9, copy.BankNumber);
-        Assert.Throws<ArgumentException>(() => ObjectCopier.Clone(new GenericDeviceControl()));
+        Assert.Equal(new[] { "Fader1", "Btn1" }, ObjectCopier.Clone(Midi(out _)).controls.Select(c => c.controlName));
+        Assert.Throws<ArgumentException>(() => ObjectCopier.Clone(new TextParams()));
     }
 
     [Fact]

@@ -15,7 +15,7 @@ static class Program
         Application.EnableVisualStyles();
 
         InputDevices inputDevices = InputDevices.Load();
-        Form form = new Form { Text = "Settings", ClientSize = new Size(600, 760), BackColor = Color.Black, ForeColor = Color.White };
+        Form form = new Form { Text = "Settings", ClientSize = new Size(600, 760), AutoScaleDimensions = new SizeF(6F, 13F), AutoScaleMode = AutoScaleMode.Font, BackColor = Color.Black, ForeColor = Color.White };
         TextBox output = new TextBox { Name = "output", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
         form.Controls.Add(output);
         form.Controls.Add(new FormGamepadDevices(inputDevices) { Dock = DockStyle.Top });

@@ -60,10 +60,7 @@ namespace JaldeTia.Settings
                                 result += ",";
                             int isString = Convert.ToInt32(item.PropertyType == typeof(string));
                             if (isString != 0) result += "\"";
-                            // The direct cast to string holds only while every browsable parameter
-                            // property is a string; an int property such as BankNumber would throw
-                            // here.
-                            result += (string)item.GetValue(fParameters.Value);
+                            result += item.GetValue(fParameters.Value);
                             if (isString != 0) result += "\"";
                             ++i;
                         }

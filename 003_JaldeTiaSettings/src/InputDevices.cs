@@ -35,14 +35,9 @@ namespace JaldeTia.Settings
 
                 // A missing or corrupt file lands in the catch below and yields an empty
                 // configuration, with no sign to the caller.
-                StreamReader reader = new StreamReader(Path.Combine(filePath, "InputDevices.xml"));
                 XmlSerializer xmls = new XmlSerializer(typeof(InputDevices));
-
-                InputDevices br = (InputDevices)xmls.Deserialize(reader);
-                // Reader is closed only on success; if Deserialize throws, the file handle is left
-                // for the finalizer.
-                reader.Close();
-                return br;
+                using (StreamReader reader = new StreamReader(Path.Combine(filePath, "InputDevices.xml")))
+                    return (InputDevices)xmls.Deserialize(reader);
             }
             catch
             {

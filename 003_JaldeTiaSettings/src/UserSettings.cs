@@ -78,10 +78,8 @@ namespace JaldeTia.Settings
                 }
                 
                 // Any failure, missing file included, returns defaults such as PTSensitivity 60.
-                StreamReader reader = new StreamReader(Path.Combine(filePath, "UserSettings.xml"));
-                UserSettings br = (UserSettings)serial.Deserialize(reader);
-                reader.Close();
-                return br;
+                using (StreamReader reader = new StreamReader(Path.Combine(filePath, "UserSettings.xml")))
+                    return (UserSettings)serial.Deserialize(reader);
             }
             catch
             {

@@ -131,6 +131,8 @@ public class SettingsTests
         using (Host(view))
         {
             var name = Find<TextBox>(view, "textBox1");
+            var grid = Find<JaldeTia.Controls.TSGrid>(view, "tsGrid1").DataGridView;
+            Assert.Equal(new[] { "friendlyName" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Name));
             Click(Find<Control>(view, "btn_add"));
             Click(Find<Control>(view, "btn_add"));
             Assert.Equal(new[] { "New", "New1" }, devices.gamepadDeviceList.Select(d => d.friendlyName));
@@ -162,6 +164,16 @@ public class SettingsTests
 
             Click(Find<Control>(view, "btn_del"));
             Assert.Equal(new[] { "New", "Pad1" }, devices.gamepadDeviceList.Select(d => d.friendlyName));
+
+            combo.SelectedIndex = 0;   // "None"
+            Assert.Equal((Guid.Empty, 0), (loaded.deviceGuid, loaded.controls.Count));
+            grid.CurrentCell = grid.Rows[0].Cells["friendlyName"];   // the user picks "New", the first row
+            Click(Find<Control>(view, "btn_del"));
+            Click(Find<Control>(view, "btn_del"));
+            Assert.Equal(0, grid.RowCount);
+            Assert.False(name.Enabled || combo.Enabled);
+            Click(Find<Control>(view, "btn_add"));
+            Assert.Equal("New", devices.gamepadDeviceList.Single().friendlyName);
         }
     }
 

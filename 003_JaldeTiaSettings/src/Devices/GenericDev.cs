@@ -22,6 +22,7 @@ namespace JaldeTia.Settings.Devices
     /// <summary>
     /// One mapped input (button, fader or key) and the console actions bound to its events.
     /// </summary>
+    [Serializable]
     public class GenericDeviceControl
     {
         [DisplayName("Name")]

@@ -16,12 +16,16 @@ namespace JaldeTia.Controls
             AllowUserToAddRows = false,
             AllowUserToDeleteRows = false,
             RowHeadersVisible = false,
-            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+            BindingContext = new BindingContext()
         };
 
         public TSGrid()
         {
             Controls.Add(DataGridView);
+            // With its own BindingContext and handle, the grid makes its columns as soon as DataSource is set,
+            // and Mono does not make them again when the window is shown.
+            CreateControl();
         }
     }
 }

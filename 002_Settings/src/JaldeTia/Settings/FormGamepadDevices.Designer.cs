@@ -73,7 +73,7 @@ namespace JaldeTia.Settings
             
             
 
-            if (tsGrid1.DataGridView.RowCount != 0 && tsGrid1.DataGridView.SelectedRows.Count == 1)
+            if (tsGrid1.DataGridView.RowCount != 0 && tsGrid1.DataGridView.SelectedRows.Count == 1 && tsGrid1.DataGridView.SelectedRows[0].DataBoundItem != null)
             {
                 textBox1.Enabled = true;
                 combo_in.Enabled = true;
@@ -220,7 +220,7 @@ namespace JaldeTia.Settings
                     if (combo_in.SelectedIndex >= 0 && combo_in.SelectedIndex < combo_in.Items.Count)
                     {
                         selectedDev.inputDeviceName = combo_in.Items[combo_in.SelectedIndex].ToString().Replace("\0", "");
-                        selectedDev.deviceGuid = ((JoystickHandle)combo_in.Items[combo_in.SelectedIndex]).deviceGuid;
+                        selectedDev.deviceGuid = (combo_in.Items[combo_in.SelectedIndex] as JoystickHandle)?.deviceGuid ?? Guid.Empty;
                     }
 
                     //populate new device controls
