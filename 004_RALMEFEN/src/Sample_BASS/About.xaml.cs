@@ -128,7 +128,7 @@ namespace Sample_BASS
                 Console.WriteLine("Auth fail!");
                 Console.WriteLine("Reason: " + Aut.ResponseStatus);
                 licinfo.Content = Aut.ResponseStatus;
-                Constants.licenseable = true;
+                Constants.licenseable = false;
             }
             else
             {
@@ -145,7 +145,7 @@ namespace Sample_BASS
                 this.lickey.IsEnabled = false;
                 this.savelic.IsEnabled = false;
                 this.RegisterDemo.IsEnabled = false;
-                Constants.licenseable = false;
+                Constants.licenseable = true;
                 Close();
             }
         }
