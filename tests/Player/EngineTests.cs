@@ -184,7 +184,12 @@ namespace Tests.Player
             Filesystem.LoadDataGrid(show);
 
             cue = Assert.Single(BassEngine.pointData);
-            Assert.Equal("2|00:00:01|00:00:02|7|last", string.Join("|", cue.SelectedOption, cue.Point, cue.EndPoint, cue.PortOSC, cue.Comment));
+            Assert.Equal("2|00:00:01|00:00:02|7|c", string.Join("|", cue.SelectedOption, cue.Point, cue.EndPoint, cue.PortOSC, cue.Comment));
+
+            // A .dat that holds any other type is refused before that type is made.
+            File.Delete(Constants.pathShows + show + ".txt");
+            Serializator.Serialize(Constants.pathShows + show + ".dat", new List<Version> { new Version(1, 0) });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Filesystem.LoadDataGrid(show));
         }
 
         [Fact]
@@ -210,6 +215,14 @@ namespace Tests.Player
             Assert.Equal(3, TimeSpan.Parse(song.Duration).TotalSeconds, 2);
             Assert.Single(read[0].Songs);
             Assert.Empty(PlaylistManager.DeserializePlaylists(read, file + ".missing"));
+
+            // The legacy playlist.txt is written in full even when it did not exist yet.
+            File.Delete("playlist.txt");
+            PlayList.files.Clear();
+            PlayList.files.Add(wav);
+            Filesystem.WritePlaylist();
+            Assert.Equal(new[] { wav }, File.ReadAllLines("playlist.txt"));
+            File.Delete("playlist.txt");
         }
 
         [Fact]
@@ -219,24 +232,40 @@ namespace Tests.Player
             BassMidiPlayer._outDevice = null;
             MIDITINECODEGenerator generator = new MIDITINECODEGenerator(BassMidiPlayer._outDevice, 1);
             BassMidiPlayer.StartDevice(0);
-            Engine.ChannelPosition = 1.2;
+            Engine.Play();
+            // The stream stands still under the playing engine, so every tick reads 1.66 s.
+            Un4seen.Bass.Bass.BASS_ChannelPause(Engine.ActiveStreamHandle);
+            Engine.ChannelPosition = 1.66;
+            try
+            {
+                // Frame 16 of second 1 at 25 fps, and frame 19 at 30 fps; a frame goes out as its
+                // low four bits and its high bit.
+                Assert.Equal(new[] { 0, 1, 1, 0, 0, 0, 0, 0 }, QuarterFrames());
+                generator.OnValueChanged(3);
+                Assert.Equal(new[] { 3, 1, 1, 0, 0, 0, 0, 0 }, QuarterFrames());
+            }
+            finally { Engine.Stop(); }
+        }
+
+        /// <summary>
+        /// The values of the first full run of pieces 0 to 7 sent in 300 ms.
+        /// </summary>
+        static int[] QuarterFrames()
+        {
             string output = Capture(() =>
             {
                 Constants.MTCEnable = true;
-                Engine.Play();
                 Thread.Sleep(300);
                 Constants.MTCEnable = false;
-                Engine.Stop();
             });
-
-            // Timer ticks may overlap, so the pieces of one tick are looked for as a run.
             int[] all = output.Split('\n').Where(l => l.Contains("MTCQuarterFrame"))
                 .Select(l => int.Parse(l.Substring(l.IndexOf("data1=") + 6).Split(' ')[0])).ToArray();
+            // One piece a tick, a tick being a quarter frame of 10 ms at 25 fps or 8.3 ms at 30.
+            Assert.InRange(all.Length, 8, 48);
             int[] data = Enumerable.Range(0, Math.Max(0, all.Length - 7)).Select(i => all.Skip(i).Take(8).ToArray())
                 .FirstOrDefault(run => run.Select(d => d >> 4).SequenceEqual(Enumerable.Range(0, 8)));
             Assert.NotNull(data);
-            Assert.Equal(1, data[2] & 0x0F);
-            Assert.Equal(new[] { 0, 0, 0, 0, 0 }, data.Skip(3).Select(d => d & 0x0F));
+            return data.Select(d => d & 0x0F).ToArray();
         }
 
         [Fact]

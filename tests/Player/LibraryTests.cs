@@ -29,6 +29,14 @@ namespace Tests.Player
 
             History.HistoryObject h = Assert.Single(history.HistoryData);
             Assert.Equal(new object[] { "Intro", "C# 4", "3", 2, new DateTime(2024, 5, 1) }, new object[] { h.Name, h.Note, h.Channel, h.SelectedOption, h.DT });
+
+            // The text form, four lines a cue, keeps the date and loads into the History tab.
+            Directory.CreateDirectory("Scripts");
+            Filesystem.WriteDataHistory("p5-history", history.HistoryData);
+            history.HistoryData.Clear();
+            Filesystem.LoadDataHistory("p5-history");
+            h = Assert.Single(history.HistoryData);
+            Assert.Equal(new object[] { "Intro", "C# 4", 2, new DateTime(2024, 5, 1) }, new object[] { h.Name, h.Note, h.SelectedOption, h.DT });
         }
 
         [Fact]

@@ -95,6 +95,11 @@ namespace Tests.Player
             File.WriteAllText(Path.Combine(dir, "p6test.lua"), $"OSCMessage(\"/file\", 7, {Port})");
             await new LUAEngine().LuaCmd("ExecFile(\"p6test.lua\")");
             Assert.Equal("/file 7", Receive());
+
+            // An error in the file is raised in the script that runs it.
+            File.WriteAllText(Path.Combine(dir, "p6bad.lua"), "error(\"bad\")");
+            await new LUAEngine().LuaCmd($"local ok = pcall(ExecFile, \"p6bad.lua\") OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
+            Assert.Equal("/ok 0", Receive());
         }
 
         [Fact]
@@ -102,6 +107,10 @@ namespace Tests.Player
         {
             await new LUAEngine().LuaCmd($"local ok = pcall(MidiSendNoteOn, 1) OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
             Assert.Equal("/ok 0", Receive());
+
+            // An error that the script does not catch is reported as a Lua error.
+            string output = EngineTests.Capture(() => new LUAEngine().LuaCmd("MidiSendNoteOn(1)").ContinueWith(t => { }).Wait());
+            Assert.Contains("LUA Error: Ожидается", output);
         }
 
         [Fact]

@@ -53,8 +53,7 @@ namespace MTCTimecode
         private int frameValue = 0;
 
         /// <summary>
-        /// The lookup methods below set these fields and then return them. A value that matches
-        /// none of their ranges returns whatever pair the previous call left here.
+        /// The lookup methods below set these fields and then return them.
         /// </summary>
         private int Lowsec = 0;
         private int Hsec = 0;
@@ -172,136 +171,13 @@ namespace MTCTimecode
         // Converts millisecond to MTC Timecode for 24fps
         //
         private int[] GetMillisecondFPS24(int MS)
-        {            
-            // This maps 0 to 999 onto two digits, Lowsec 0 to 9 and Hsec 0 to 2, in bands about 41
-            // ms wide (1000 / 24). For example, 500 falls in 497 to 536 and gives Lowsec 3, Hsec
-            // 1. Band edges such as 41, 42 or 83 match no branch, and neither do negatives or
-            // values of 1000 and above.
-            if (MS == 0)
-            {
-                Lowsec = 0;
-                Hsec = 0;            
-            }
-            else if (MS > 0 && MS < 41)
-            {
-                Lowsec = 1;
-                Hsec = 0;
-            }
-            else if (MS > 42 && MS < 83)
-            {
-                Lowsec = 2;
-                Hsec = 0;
-            }
-            else if (MS>84 && MS<125)
-            {
-                Lowsec = 3;
-                Hsec = 0;
-            }
-            else if (MS > 126 && MS < 167)
-            {
-                Lowsec = 4;
-                Hsec = 0;
-            }
-            else if (MS > 168 && MS < 208)
-            {
-                Lowsec = 5;
-                Hsec = 0;
-            }
-            else if (MS > 209 && MS < 249)
-            {
-                Lowsec = 6;
-                Hsec = 0;
-            }
-            else if (MS > 250 && MS < 290)
-            {
-                Lowsec = 7;
-                Hsec = 0;
-            }
-            else if (MS > 291 && MS < 331)
-            {
-                Lowsec = 8;
-                Hsec = 0;
-            }
-            else if (MS > 332 && MS < 372)
-            {
-                Lowsec = 9;
-                Hsec = 0;
-            }
-            else if (MS > 373 && MS < 413)
-            {
-                Lowsec = 0;
-                Hsec = 1;
-            }
-            else if (MS > 414 && MS < 454)
-            {
-                Lowsec = 1;
-                Hsec = 1;
-            }
-            else if (MS > 455 && MS < 495)
-            {
-                Lowsec = 2;
-                Hsec = 1;
-            }
-            else if (MS > 496 && MS < 537)
-            {
-                Lowsec = 3;
-                Hsec = 1;
-            }
-            else if (MS > 538 && MS < 579)
-            {
-                Lowsec = 4;
-                Hsec = 1;
-            }
-            else if (MS > 580 && MS < 621)
-            {
-                Lowsec = 5;
-                Hsec = 1;
-            }
-            else if (MS > 622 && MS < 663)
-            {
-                Lowsec = 6;
-                Hsec = 1;
-            }
-            else if (MS > 664 && MS < 705)
-            {
-                Lowsec = 7;
-                Hsec = 1;
-            }
-            else if (MS > 706 && MS < 747)
-            {
-                Lowsec = 8;
-                Hsec = 1;
-            }
-            else if (MS > 748 && MS < 789)
-            {
-                Lowsec = 9;
-                Hsec = 1;
-            }
-            else if (MS > 790 && MS < 831)
-            {
-                Lowsec = 0;
-                Hsec = 2;
-            }
-            else if (MS > 832 && MS < 873)
-            {
-                Lowsec = 1;
-                Hsec = 2;
-            }
-            else if (MS > 874 && MS < 915)
-            {
-                Lowsec = 2;
-                Hsec = 2;
-            }
-            else if (MS > 916 && MS < 957)
-            {
-                Lowsec = 3;
-                Hsec = 2;
-            }
-            else if (MS > 958 && MS < 1000)
-            {
-                Lowsec = 4;
-                Hsec = 2;
-            }
+        {
+            // This maps 0 to 999 onto the frame of 1000 / 24 ms that holds it, from 0 to 23, and
+            // splits it as MTC sends a frame: Lowsec the low four bits, Hsec the high bit. For
+            // example, 500 falls in frame 12 and gives Lowsec 12, Hsec 0.
+            int frame = MS * 24 / 1000;
+            Lowsec = frame % 16;
+            Hsec = frame / 16;
             int[] im = new int[2] { Lowsec, Hsec };
             return im;
         }
@@ -310,139 +186,22 @@ namespace MTCTimecode
         //
         private int[] GetMillisecondFPS25(int MS)
         {
-            // The bands here are 40 ms wide (1000 / 25), with the same digit layout as the 24 fps
-            // table. For example, 500 falls in 481 to 519 and gives Lowsec 3, Hsec 1. Exact
-            // multiples of 40 and values of 1000 and above match no branch.
-            if (MS == 0)
-            {
-                Lowsec = 0;
-                Hsec = 0;
-            }
-            else if (MS > 0 && MS < 40)
-            {
-                Lowsec = 1;
-                Hsec = 0;
-            }
-            else if (MS > 40 && MS < 80)
-            {
-                Lowsec = 2;
-                Hsec = 0;
-            }
-            else if (MS > 80 && MS < 120)
-            {
-                Lowsec = 3;
-                Hsec = 0;
-            }
-            else if (MS > 120 && MS < 160)
-            {
-                Lowsec = 4;
-                Hsec = 0;
-            }
-            else if (MS > 160 && MS < 200)
-            {
-                Lowsec = 5;
-                Hsec = 0;
-            }
-            else if (MS > 200 && MS < 240)
-            {
-                Lowsec = 6;
-                Hsec = 0;
-            }
-            else if (MS > 240 && MS < 280)
-            {
-                Lowsec = 7;
-                Hsec = 0;
-            }
-            else if (MS > 280 && MS < 320)
-            {
-                Lowsec = 8;
-                Hsec = 0;
-            }
-            else if (MS > 320 && MS < 360)
-            {
-                Lowsec = 9;
-                Hsec = 0;
-            }
-            else if (MS > 360 && MS < 400)
-            {
-                Lowsec = 0;
-                Hsec = 1;
-            }
-            else if (MS > 400 && MS < 440)
-            {
-                Lowsec = 1;
-                Hsec = 1;
-            }
-            else if (MS > 440 && MS < 480)
-            {
-                Lowsec = 2;
-                Hsec = 1;
-            }
-            else if (MS > 480 && MS < 520)
-            {
-                Lowsec = 3;
-                Hsec = 1;
-            }
-            else if (MS > 520 && MS < 560)
-            {
-                Lowsec = 4;
-                Hsec = 1;
-            }
-            else if (MS > 560 && MS < 600)
-            {
-                Lowsec = 5;
-                Hsec = 1;
-            }
-            else if (MS > 600 && MS < 640)
-            {
-                Lowsec = 6;
-                Hsec = 1;
-            }
-            else if (MS > 640 && MS < 680)
-            {
-                Lowsec = 7;
-                Hsec = 1;
-            }
-            else if (MS > 680 && MS < 720)
-            {
-                Lowsec = 8;
-                Hsec = 1;
-            }
-            else if (MS > 720 && MS < 760)
-            {
-                Lowsec = 9;
-                Hsec = 1;
-            }
-            else if (MS > 760 && MS < 800)
-            {
-                Lowsec = 0;
-                Hsec = 2;
-            }
-            else if (MS > 800 && MS < 840)
-            {
-                Lowsec = 1;
-                Hsec = 2;
-            }
-            else if (MS > 840 && MS < 880)
-            {
-                Lowsec = 2;
-                Hsec = 2;
-            }
-            else if (MS > 880 && MS < 920)
-            {
-                Lowsec = 3;
-                Hsec = 2;
-            }
-            else if (MS > 920 && MS < 960)
-            {
-                Lowsec = 4;
-                Hsec = 2;
-            }
-            else if (MS > 960 && MS < 1000)
-            {
-                Lowsec = 5;
-                Hsec = 2;
-            }
+            // The frames here are 40 ms long (1000 / 25), split as for 24 fps. For
+            // example, 700 falls in frame 17 and gives Lowsec 1, Hsec 1.
+            int frame = MS * 25 / 1000;
+            Lowsec = frame % 16;
+            Hsec = frame / 16;
+            int[] im = new int[2] { Lowsec, Hsec };
+            return im;
+        }
+        //
+        // Converts millisecond to MTC Timecode for 29.97 and 30fps, which both number 30 frames
+        //
+        private int[] GetMillisecondFPS30(int MS)
+        {
+            int frame = MS * 30 / 1000;
+            Lowsec = frame % 16;
+            Hsec = frame / 16;
             int[] im = new int[2] { Lowsec, Hsec };
             return im;
         }
@@ -460,11 +219,14 @@ namespace MTCTimecode
                 tcFrame = TimecodeFrame.FromHMSF(totalPos.Hours, totalPos.Minutes, totalPos.Seconds, totalPos.Milliseconds, tc_FPS, false);
                 // Get the millisecond but way Works Front and back depending on fps
                 int[] MS;
-                // Only 25 fps uses the 25 fps table. Every other rate, including 29.97 and 30,
-                // goes through the 24 fps table.
+                // 25 fps and 29.97 or 30 fps have their own frames; the other rates use 24 fps.
                 if (tc_FPS == TC_FPS.FPS_25)
                 {
                     MS = GetMillisecondFPS25(tcFrame.Frames);
+                }
+                else if (tc_FPS == TC_FPS.FPS_29_97 || tc_FPS == TC_FPS.FPS_30)
+                {
+                    MS = GetMillisecondFPS30(tcFrame.Frames);
                 }
                 else
                 {
@@ -483,39 +245,35 @@ namespace MTCTimecode
                 #region MTC Out
                 //Sec1-High Sec 4-bit MSB
                 MidiShortMessage mtc0 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, MS[0], 0);
-                // All eight pieces go out in one call, in ascending order from 0 to 7. MTC
-                // receivers rebuild the time from the pieces in that sequence.
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc0);
 
                 // Sec1-Low Sec 4-bit LSB
                 MidiShortMessage mtc1 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, MS[1] + 16, 0);
                 // Adding 16 * n puts piece number n in the upper bits. Each value must stay within
                 // 0 to 15, or it spills into the piece number.
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc1);
 
                 // Sec2-Low Sec 4-bit MSB
                 MidiShortMessage mtc2 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetSeconds[0] + 32, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc2);
 
                 // Sec2-High Sec 4-bit LSB 
                 MidiShortMessage mtc3 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetSeconds[1] + 48, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc3);
 
                 // Min1-Low MSB 4bit
                 MidiShortMessage mtc4 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetMinutes[0] + 64, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc4);
 
                 // Min1-High LSB 4bit
                 MidiShortMessage mtc5 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetMinutes[1] + 80, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc5);
 
                 // Hr1-Low 4bit MSB
                 MidiShortMessage mtc6 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetHours[0] + 96, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc6);
 
                 // Hr-High 4bit LSB
                 MidiShortMessage mtc7 = new MidiShortMessage(MIDIStatus.MTCQuarterFrame, 0x00, GetHours[1] + 112, 0);
-                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, mtc7);
+
+                // Each tick is one quarter frame and sends one piece, in ascending order from 0 to
+                // 7; MTC receivers rebuild the time from the pieces in that sequence.
+                MidiShortMessage[] pieces = { mtc0, mtc1, mtc2, mtc3, mtc4, mtc5, mtc6, mtc7 };
+                BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, pieces[(int)frameData]);
+                frameData = (MTCQuarterFrameData)(((int)frameData + 1) % 8);
                 #endregion
             }
         }

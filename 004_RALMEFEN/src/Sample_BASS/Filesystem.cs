@@ -69,8 +69,7 @@ namespace Sample_BASS
         }
 
         /// <summary>
-        /// When playlist.txt is missing, this call only creates it and writes no entries; the list
-        /// is saved only on a call where the file already exists.
+        /// When playlist.txt is missing, this call creates it and then writes the entries.
         /// </summary>
         public static void WritePlaylist()
         {
@@ -79,7 +78,7 @@ namespace Sample_BASS
 
                 File.Create("playlist.txt").Close();
             }
-            else
+            if (File.Exists("playlist.txt"))
             {
                 // Truncating first is redundant with StreamWriter, which also overwrites, but it
                 // leaves an empty file if opening the writer fails.
@@ -180,8 +179,8 @@ namespace Sample_BASS
             }
         }
         /// <summary>
-        /// Reads groups of four lines; a trailing partial group is dropped. The fourth line must
-        /// parse as an int or Convert.ToInt32 throws.
+        /// Reads groups of four lines into History.Instance; a trailing partial group is dropped. The
+        /// date line must parse as a date and the fourth line as an int, or this throws.
         /// </summary>
         public static void LoadDataHistory(string ShowName)
         {
@@ -190,7 +189,7 @@ namespace Sample_BASS
 
             if (System.IO.File.Exists("Scripts/" + ShowName + ".txt"))
             {
-                RALMEFEN.Tabs.History history = new RALMEFEN.Tabs.History();
+                RALMEFEN.Tabs.History history = RALMEFEN.Tabs.History.Instance;
                 string Name = "";
                 string com = "";
                 string dt = "";
@@ -216,7 +215,7 @@ namespace Sample_BASS
                         {
                             i = 0;
                             int v = Convert.ToInt32(com);
-                            history.AddToHistory(v, Name, note, selectOption, DateTime.Today);
+                            history.AddToHistory(v, Name, note, selectOption, DateTime.Parse(dt));
                         }
                     }
                 }
@@ -285,14 +284,13 @@ namespace Sample_BASS
                         if (i == 5) timelast = positionXsta;
                         i++;
                         // A record is six lines: option, start, end, comment, OSC port, last time.
-                        // The sixth line goes into Comment; the comment line is read but not
-                        // stored.
+                        // The last time is read but not stored.
                         if (i == 6)
                         {
                             i = 0;
                             // Bad numbers or times throw here and abort loading the remaining
                             // points.
-                            BassEngine.pointData.Add(new WPFSoundVisualizationLib.DataPoint { SelectedOption = Convert.ToInt32(selectOption), Point = TimeSpan.Parse(point), EndPoint = TimeSpan.Parse(endPoint), PortOSC = Convert.ToInt32(portOsc), Note = "C1", Channel = 0, Comment = timelast, Options = new List<WPFSoundVisualizationLib.select>() { new WPFSoundVisualizationLib.select { TeamName = "MIDI", selectId = 1 }, new WPFSoundVisualizationLib.select { TeamName = "OSC", selectId = 2 }, new WPFSoundVisualizationLib.select { TeamName = "LUA", selectId = 3 } } });
+                            BassEngine.pointData.Add(new WPFSoundVisualizationLib.DataPoint { SelectedOption = Convert.ToInt32(selectOption), Point = TimeSpan.Parse(point), EndPoint = TimeSpan.Parse(endPoint), PortOSC = Convert.ToInt32(portOsc), Note = "C1", Channel = 0, Comment = comment, Options = new List<WPFSoundVisualizationLib.select>() { new WPFSoundVisualizationLib.select { TeamName = "MIDI", selectId = 1 }, new WPFSoundVisualizationLib.select { TeamName = "OSC", selectId = 2 }, new WPFSoundVisualizationLib.select { TeamName = "LUA", selectId = 3 } } });
                         }
                     }
                 }

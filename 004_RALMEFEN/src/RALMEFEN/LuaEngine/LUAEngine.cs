@@ -155,8 +155,9 @@ namespace RALMEFEN.LuaEngine
             string fileName = lua.ToString(1);
             LUAEngine luaEngine = GetInstance(luaState);
             // The file is read as Test reads it and run as a nested chunk on the running script's
-            // thread, so the Lua state is never used by two threads at once.
-            lua.DoString(luaEngine.ReadLuaFile(fileName));
+            // thread, so the Lua state is never used by two threads at once. Its error is raised
+            // in the calling script.
+            if (lua.DoString(luaEngine.ReadLuaFile(fileName))) lua.Error();
             return 0;
         }
 
@@ -754,7 +755,14 @@ namespace RALMEFEN.LuaEngine
                 // inside it do not block the caller.
                 await Task.Run(() =>
                 {
-                    _luaState.DoString(string_1);
+                    // DoString returns true on an error and leaves its message on the stack; it is
+                    // thrown so that the catch below shows it.
+                    if (_luaState.DoString(string_1))
+                    {
+                        string error = _luaState.ToString(-1);
+                        _luaState.Pop(1);
+                        throw new Exception(error);
+                    }
                     // The top value left by the chunk is logged and then popped so it does not
                     // stay on the shared stack for the next run; only one value is removed.
                     if (_luaState.GetTop() > 0)
@@ -778,8 +786,8 @@ namespace RALMEFEN.LuaEngine
         public async Task method_8(float float_0)
         {
             // Seconds are converted to whole milliseconds with truncation: 0.3 gives 300 ms and
-            // 0.0004 gives 0.
-            await Task.Delay((int)(float_0 * 1000d));
+            // 0.0004 gives 0. A negative time waits no time.
+            await Task.Delay(Math.Max(0, (int)(float_0 * 1000d)));
         }
 
         public void method_7(string string_1)
@@ -801,8 +809,10 @@ namespace RALMEFEN.LuaEngine
             _delegates?.Clear();
             _delegates = null;
             // Clearing the static makes any later call from a script throw
-            // InvalidOperationException instead of reaching a disposed Lua state or client.
+            // InvalidOperationException instead of reaching a disposed Lua state or client, and
+            // Instance makes a new engine.
             _instance = null;
+            if (instance == this) instance = null;
         }
 
         public void Initialize()
