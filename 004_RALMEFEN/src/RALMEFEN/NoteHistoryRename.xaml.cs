@@ -21,10 +21,8 @@ namespace RALMEFEN
         private void TextName_TextChanged(object sender, TextChangedEventArgs e)
         {
             TextBox t = (TextBox)sender;
-            // Every edit is replaced with History.HistoryTempNameReturn, so the box keeps showing
-            // that value. Setting Text here raises TextChanged again, and that second pass sets
-            // the same value.
-            t.Text = History.HistoryTempNameReturn;
+            // Every edit is kept in History.HistoryTempNameReturn, the name the dialog returns.
+            History.HistoryTempNameReturn = t.Text;
         }
     }
 

@@ -162,8 +162,14 @@ namespace RALMEFEN
         {
 
             // The MIDI note number is built from the note and octave text. The velocity is fixed
-            // at 65.
-            NOTE = (byte)BassMidiPlayer.getNumberFromMidiNote(notePad.Text + " " + notePad_octave.Text);
+            // at 65. Octave 10 above G is past the last MIDI note, 127.
+            int number = BassMidiPlayer.getNumberFromMidiNote(notePad.Text + " " + notePad_octave.Text);
+            if (number > 127)
+            {
+                MessageBox.Show("Note not valid!");
+                return;
+            }
+            NOTE = (byte)number;
 
 
            
@@ -393,17 +399,19 @@ namespace RALMEFEN
             msg2 = new MidiShortMessage(MIDIStatus.NoteOff, CHAN, NOTE, 65, 0);
             BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, msg2);
 
-            // cont was checked to be below Count above, so this test never passes here.
-            if (cont== NotesCollection.Instance.CollectionNoteData.Count) checkTestNotes.IsChecked = false ;
+            // After the last note the box is unchecked on the UI thread, which stops the timers.
+            if (cont + 1 == NotesCollection.Instance.CollectionNoteData.Count) Dispatcher.Invoke(uncheckTestGridNote);
             
             cont++;
         }
         /// <summary>
-        /// Fires every 500 ms and starts the run from the first collection entry. Each check makes
-        /// new timers.
+        /// Fires every 500 ms and starts the run from the first collection entry. Each check stops
+        /// the timers of a run still going and makes new ones.
         /// </summary>
         private void checkTestNotes_Checked(object sender, RoutedEventArgs e)
         {
+                aTimer?.Stop();
+                tmm?.Stop();
                 aTimer = new System.Timers.Timer();
                 aTimer.Interval = 500;
                 cont = 0;
@@ -513,17 +521,19 @@ namespace RALMEFEN
         private void notestarttest(object sender, RoutedEventArgs e)
         {
 
-            // Queues SelectedItems.Count consecutive rows starting at SelectedIndex, which assumes
-            // the selection is one contiguous block.
+            // Queues the collection index of each selected row, wherever it stands in the grid.
             int numItems = dt.SelectedItems.Count;
 
             selected.Clear();
             for (int n = 0; n < numItems; n++)
             {
 
-                selected.Add(dt.SelectedIndex + n);
+                selected.Add(NotesCollection.Instance.CollectionNoteData.IndexOf((NotesCollection.NotesCollectionObject)dt.SelectedItems[n]));
             }
             
+            // A run still going is stopped first, so its timer does not go on replaying notes.
+            aTimer?.Stop();
+            tmm?.Stop();
             aTimer = new System.Timers.Timer();
             aTimer.Interval = 500;
             cont = 0;

@@ -271,25 +271,31 @@ namespace Sample_BASS
             Environment.Exit(0);
         }
 
+        private bool engineEventsSet;
+
         private void SetupEventHandler()
         {
             if (bassEngine == null) return;
             // Engine events can arrive off the UI thread, so both handlers go through
-            // Dispatcher.Invoke before touching controls.
-            bassEngine.PositionReached += (s, e) =>
+            // Dispatcher.Invoke before touching controls. They are added on the first Play only.
+            if (!engineEventsSet)
             {
-                this.Dispatcher.Invoke(() =>
+                engineEventsSet = true;
+                bassEngine.PositionReached += (s, e) =>
                 {
-                    BlinkingAnm(elipseCUE, 500, 1);
-                });
-            };
-            bassEngine.NoteSelectUpdate += (s, e) =>
-            {
-                this.Dispatcher.Invoke(() =>
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        BlinkingAnm(elipseCUE, 500, 1);
+                    });
+                };
+                bassEngine.NoteSelectUpdate += (s, e) =>
                 {
-                    HighlightRow(e.Point, e.Endpoint);
-                });
-            };
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        HighlightRow(e.Point, e.Endpoint);
+                    });
+                };
+            }
             bassEngine.SetupSync();
         }
 
@@ -2186,7 +2192,7 @@ namespace Sample_BASS
                             File.Move(tempFileInfo.FullName, Path.Combine(directoryPath, tempFileInfo.Name));
                         }
                     }
-                    Directory.Delete(extractPath);
+                    Directory.Delete(extractPath, true);
 
                 }
                 catch (Exception ex)
@@ -2635,6 +2641,7 @@ namespace Sample_BASS
             if (wavescrollpress)
             {
                 waveScroll.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
+                waveformTimeline.MouseWheel -= waveformTimeline_MouseWheel;
                 wavescrollpress = false;
             }
         }

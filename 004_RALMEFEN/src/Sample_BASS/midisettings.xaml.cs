@@ -68,6 +68,7 @@ namespace Sample_BASS
             _ArtnetFPS_cmb.ItemsSource = Enum.GetValues(typeof(ArtNetTimecode.Types));
 
             if (RALMEFEN.Properties.Settings.Default.Plugin_GMA2 == false)       products.Items.Remove(gma);
+            if (RALMEFEN.Properties.Settings.Default.Plugin_OSC == false) products.Items.Remove(OSC_tab);
 
 
             _ArtnetFPS_cmb.SelectedIndex = RALMEFEN.Properties.Settings.Default.ArtNet_FPS;
@@ -139,18 +140,22 @@ namespace Sample_BASS
         /// </summary>
         private void SaveMidiSet_click(object sender, RoutedEventArgs e)
         {     
+            // Ports that are empty or not numbers are refused before anything is changed.
+            if (!int.TryParse(txtOscinputPort.Text, out int inputPort) || !int.TryParse(txtOscPortBroadcast.Text, out int broadcastPort))
+            {
+                MessageBox.Show("Port not valid!");
+                return;
+            }
             if (Filesystem.FileExist(RALMEFEN.Constants.oscports)) Serializator.Serialize(RALMEFEN.Constants.oscports, OSCcollection.Instance.PortsOSC);
             ShowFilesystem.UpdateShowOptions();
             History.UpdateHistoryOptions();
-            // Convert.ToInt32 throws on empty or non-numeric text, leaving settings partly changed
-            // and the window open.
-            RALMEFEN.Properties.Settings.Default.OscInputPort = Convert.ToInt32(txtOscinputPort.Text);
+            RALMEFEN.Properties.Settings.Default.OscInputPort = inputPort;
             RALMEFEN.Properties.Settings.Default.MidiAutoConnect = (bool)CheckboxStartUp.IsChecked;
             // Stored as the device id passed to StartDevice below: ListMidiOut lists the devices in
             // GetMidiDevice order.
             RALMEFEN.Properties.Settings.Default.MidiPortIN = ListMidiOut.SelectedIndex;
             RALMEFEN.Properties.Settings.Default.MidiPortOUT = ListMidiOut.SelectedIndex;
-            RALMEFEN.Properties.Settings.Default.OSCPorts = Convert.ToInt32(txtOscPortBroadcast.Text);
+            RALMEFEN.Properties.Settings.Default.OSCPorts = broadcastPort;
 
             if (lastmidiout != ListMidiOut.SelectedIndex && BassMidiPlayer._outDevice != null)
                 StopAndCloseDevice();
@@ -164,7 +169,7 @@ namespace Sample_BASS
             
           
            BassMidiPlayer.StartDevice(ListMidiOut.SelectedIndex);
-            MainWindow.OSCport = Convert.ToInt32(txtOscPortBroadcast.Text);
+            MainWindow.OSCport = broadcastPort;
          
                 Close();
 
@@ -172,7 +177,12 @@ namespace Sample_BASS
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            OSCcollection.Instance.AddPort(txtOscName.Text, txtOscAdress.Text, Convert.ToInt32(txtOscPort.Text));
+            if (!int.TryParse(txtOscPort.Text, out int port))
+            {
+                MessageBox.Show("Port not valid!");
+                return;
+            }
+            OSCcollection.Instance.AddPort(txtOscName.Text, txtOscAdress.Text, port);
 
 
         }
@@ -327,15 +337,20 @@ namespace Sample_BASS
         }
 
         /// <summary>
-        /// Port must parse as an int; otherwise this throws before saving. The client is
+        /// Port must parse as an int; otherwise nothing is saved. The client is
         /// disconnected, then re-initialised with the new values.
         /// </summary>
         private void _gmaSaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (!int.TryParse(_gma2Port.Text, out int port))
+            {
+                MessageBox.Show("Port not valid!");
+                return;
+            }
             RALMEFEN.Properties.Settings.Default.GMA2IP = _gma2IP.Text;
             RALMEFEN.Properties.Settings.Default.GMA2Login = _gma2Login.Text;
             RALMEFEN.Properties.Settings.Default.GMA2Password = _gma2Password.Text;
-            RALMEFEN.Properties.Settings.Default.GMA2Port = Convert.ToInt32(_gma2Port.Text);
+            RALMEFEN.Properties.Settings.Default.GMA2Port = port;
             RALMEFEN.Properties.Settings.Default.Save();
             GrandMA2.client.Disconnect();
             GrandMA2.GrandMA2Init();

@@ -25,8 +25,7 @@ namespace RALMEFEN.Dialogs
         public string Name
         {
             get { return _name; }
-            // Setting this also fills the text box, and the value is later the key for finding the
-            // old song.
+            // Setting this also fills the text box.
             set { txtname.Text = value; this._name = value; }
         }
 
@@ -47,8 +46,8 @@ namespace RALMEFEN.Dialogs
         {
             var newname = this.txtname.Text;
 
-            // Takes the first song matching the old name; a missing playlist or song throws here.
-            var oldsong = PlaylistManager.playlists.FirstOrDefault(p => p.Name == this.PlaylistName).Songs.FirstOrDefault(p=>p.Name==Name);
+            // Takes the selected song, at NameID; a missing playlist or song throws here.
+            var oldsong = PlaylistManager.playlists.FirstOrDefault(p => p.Name == this.PlaylistName).Songs[NameID];
 
             var newsong = new PlaylistManager.Song() {Name = newname,Duration = oldsong.Duration,FilePath = oldsong.FilePath,Title = newname};
 

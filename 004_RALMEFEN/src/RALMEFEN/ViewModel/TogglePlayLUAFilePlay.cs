@@ -81,7 +81,7 @@ namespace RALMEFEN.ViewModel
         }
 
         /// <summary>
-        /// The tag argument is not used; the path comes from this.Tag.
+        /// The tag argument is the script entry's file path.
         /// </summary>
         private void on_click(string tag)
         {
@@ -92,7 +92,7 @@ namespace RALMEFEN.ViewModel
                     // Backslashes are doubled before quotes are escaped so the added escape
                     // slashes are not doubled again, e.g. C:\a"b becomes "C:\\a\"b" inside the Lua
                     // string.
-                    String cmd = "ExecFile(\"" + this.Tag?.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\")";
+                    String cmd = "ExecFile(\"" + tag.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\")";
                     _lua.LuaCmd(cmd);
                     // The state stays START, so every press runs the script again and the glyph
                     // does not change.
@@ -182,8 +182,7 @@ namespace RALMEFEN.ViewModel
                 if (obj.Name.Equals(button.Tag))
                 {
 
-                    // The entry's Path is passed on, but on_click builds the command from
-                    // this.Tag.
+                    // The entry's Path is passed on, and on_click builds the command from it.
                     var selectedObject = obj.Path;
                     on_click(selectedObject);
                 }

@@ -216,7 +216,7 @@ namespace WindowsFormsApplication1.cs
                     b = 0;
                 }
                 else
-                if (PlayList.counter >= 16 && PlayList.counter <= 32)
+                if (PlayList.counter >= 16 && PlayList.counter < 32)
                 {
                     a = PlayList.counter-16;
                     b = 1;
@@ -249,7 +249,7 @@ namespace WindowsFormsApplication1.cs
                     b = 0;
                 }
                 else
-                if (PlayList.counter >= 16 && PlayList.counter <= 32)
+                if (PlayList.counter >= 16 && PlayList.counter < 32)
                 {
                     a = PlayList.counter-16;
                     b = 1;

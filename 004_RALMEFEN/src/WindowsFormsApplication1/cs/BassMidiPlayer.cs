@@ -94,7 +94,7 @@ namespace WindowsFormsApplication1.cs
         {
             if (string.IsNullOrEmpty(note) || note.Length <= 1)
             {
-                // invalid input
+                // A lone note name is read at octave 0; an empty one is not a note name.
                 note = note + " " + "0";
                 string[] words = note.Split(' ');
                 int count = words.Count();
@@ -104,6 +104,11 @@ namespace WindowsFormsApplication1.cs
                     int octave = Convert.ToInt32(words[1]);
                     string[] notes = { "C", "C#", "D", "D#", "E", "F", "F#", "G", "G#", "A", "A#", "B" };
                     int index = notes.ToList().IndexOf(noteName);
+                    if (index == -1)
+                    {
+                        MessageBox.Show("Note name not valid!");
+                        return 0;
+                    }
 
                     return (octave * NotePerOctave) + index;
                 }
@@ -122,6 +127,11 @@ namespace WindowsFormsApplication1.cs
                 int octave = Convert.ToInt32(words2[1]);
                 string[] notes = { "C", "C#", "D", "D#", "E", "F", "F#", "G", "G#", "A", "A#", "B" };
                 int index = notes.ToList().IndexOf(noteName);
+                if (index == -1)
+                {
+                    MessageBox.Show("Note name not valid!");
+                    return 0;
+                }
 
                 return (octave * NotePerOctave) + index;
             }
