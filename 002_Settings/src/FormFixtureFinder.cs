@@ -82,30 +82,38 @@ public partial class FormFixtureFinder : UserControl
     /// </summary>
     private bool RecurseDirectory(BackgroundWorker worker, string rootPath, List<string> query)
     {
-        try
+        var directories = Directory.GetDirectories(rootPath);
+        for (int i = 0; i < directories.Length; i++)
         {
-            var directories = Directory.GetDirectories(rootPath);
-            for (int i = 0; i < directories.Length; i++)
+            string directory = directories[i];
+            if (worker.CancellationPending)
             {
-                string directory = directories[i];
-                if (worker.CancellationPending)
-                {
-                    return false;
-                }
-                var folderName = Path.GetFileName(directory);
-                // Progress counts manufacturer folders, so 3 of 10 reports 30. It never reaches
-                // 100 here; the completed handler sets that.
-                worker.ReportProgress(i * 100 / (directories.Length), folderName);
+                return false;
+            }
+            var folderName = Path.GetFileName(directory);
+            // Progress counts manufacturer folders, so 3 of 10 reports 30. It never reaches
+            // 100 here; the completed handler sets that.
+            worker.ReportProgress(i * 100 / (directories.Length), folderName);
+            // A folder or file that cannot be read is printed and skipped, and the walk goes on.
+            try
+            {
                 var childDirs = Directory.GetDirectories(directory);
                 foreach (var child in childDirs)
                 {
-                    this.ReadSingleFixture(child, query, folderName);
+                    try
+                    {
+                        this.ReadSingleFixture(child, query, folderName);
+                    }
+                    catch (Exception excpt)
+                    {
+                        Console.WriteLine(excpt.Message);
+                    }
                 }
             }
-        }
-        catch (Exception excpt)
-        {
-            Console.WriteLine(excpt.Message);
+            catch (Exception excpt)
+            {
+                Console.WriteLine(excpt.Message);
+            }
         }
         return true;
     }

@@ -83,6 +83,8 @@ public class SettingsTests
             + "<xsl:template match=\"@*|node()\"><xsl:copy><xsl:apply-templates select=\"@*|node()\"/></xsl:copy></xsl:template>"
             + "<xsl:template match=\"Channel[@offset='2']\"/></xsl:stylesheet>");
         Write(Path.Combine(lib, "FixtureLibrary", "ManB", "FixB"), "FixB.xml", Channels("Intensity", "Strobe"));
+        foreach (string man in new[] { "ManA", "ManB" })   // a bad fixture in each: the walk goes on past it
+            Write(Path.Combine(lib, "FixtureLibrary", man, "Bad"), "Personalities.xml", "<Personalities>");
         Process.Start("ln", $"-s \"{lib}\" \"{link}\"").WaitForExit();
         try
         {
