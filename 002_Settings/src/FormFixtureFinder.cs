@@ -155,9 +155,10 @@ public partial class FormFixtureFinder : UserControl
                             {
                                 XDocument transform = new XDocument();
                                 using (XmlWriter writer = transform.CreateWriter())
+                                using (XmlReader stylesheet = XmlReader.Create(Path.Combine(rootFolder, xslt)))
                                 {
                                     XslCompiledTransform trans = new XslCompiledTransform();
-                                    trans.Load(XmlReader.Create(Path.Combine(rootFolder, xslt)));
+                                    trans.Load(stylesheet);
                                     trans.Transform(xDocument.CreateReader(), writer);
                                 }
 
@@ -449,9 +450,10 @@ public partial class FormFixtureFinder : UserControl
                                 {
                                     XDocument transform = new XDocument();
                                     using (XmlWriter writer = transform.CreateWriter())
+                                    using (XmlReader stylesheet = XmlReader.Create(Path.Combine(rootFolder, xslt)))
                                     {
                                         XslCompiledTransform trans = new XslCompiledTransform();
-                                        trans.Load(XmlReader.Create(Path.Combine(rootFolder, xslt)));
+                                        trans.Load(stylesheet);
                                         trans.Transform(xDocument.CreateReader(), writer);
                                     }
 
