@@ -30,6 +30,8 @@ public class JaldeTiaSettingsTests
         public override Type GetParameterType() { return typeof(TextParams); }
     }
 
+    public class Built { public static int Count; public Built() { Count++; } }
+
     static MidiDev Midi(out Function f)
     {
         var dev = new MidiDev("X-Touch");
@@ -61,6 +63,11 @@ public class JaldeTiaSettingsTests
         Assert.Empty(InputDevices.Load().midiDeviceList);
         devices.Save();
         Assert.Single(InputDevices.Load().midiDeviceList);
+
+        // A parameters type attribute naming a type that is no IParameters is refused before it is built.
+        File.WriteAllText(file, File.ReadAllText(file).Replace(typeof(GoToBankParameters).AssemblyQualifiedName, typeof(Built).AssemblyQualifiedName).Replace("GoToBankParameters>", "Built>"));
+        Assert.Empty(InputDevices.Load().midiDeviceList);
+        Assert.Equal(0, Built.Count);
     }
 
     [Fact]

@@ -53,9 +53,12 @@ namespace JaldeTia.Settings
             if (type == "null")
                 return; // no more processing required!
 
-            // Type.GetType returns null for a name it cannot resolve, and the XmlSerializer
-            // constructor then throws.
-            XmlSerializer serial = new XmlSerializer(Type.GetType(type));
+            // Only a type that is a T is read, so the file cannot have any other type built; a name
+            // that does not resolve to one throws.
+            Type valueType = Type.GetType(type);
+            if (valueType == null || !typeof(T).IsAssignableFrom(valueType))
+                throw new FormatException("unexpected type " + type);
+            XmlSerializer serial = new XmlSerializer(valueType);
             Value = (T)serial.Deserialize(reader);
 
             reader.ReadEndElement();
