@@ -64,6 +64,11 @@ public class JaldeTiaSettingsTests
         devices.Save();
         Assert.Single(InputDevices.Load().midiDeviceList);
 
+        // A save that fails (the test's TextParams is private, so it cannot be written) says so and leaves the file whole.
+        devices.midiDeviceList[0].controls[1].SetFunction("OnButtonUp", new Function("Osc", false, new TextParams(), null));
+        Assert.Throws<InvalidOperationException>(() => devices.Save());
+        Assert.Single(InputDevices.Load().midiDeviceList);
+
         // A parameters type attribute naming a type that is no IParameters is refused before it is built.
         File.WriteAllText(file, File.ReadAllText(file).Replace(typeof(GoToBankParameters).AssemblyQualifiedName, typeof(Built).AssemblyQualifiedName).Replace("GoToBankParameters>", "Built>"));
         Assert.Empty(InputDevices.Load().midiDeviceList);

@@ -47,27 +47,23 @@ namespace JaldeTia.Settings
 
         public void Save()
         {
-            try
+            string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
+            if (!Directory.Exists(filePath))
             {
-                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
-                if (!Directory.Exists(filePath))
-                {
-                    Directory.CreateDirectory(filePath);
-                }
+                Directory.CreateDirectory(filePath);
+            }
 
-                // StreamWriter truncates the file at once, so a failed Serialize can leave it
-                // partial or empty, and the catch hides that.
-                StreamWriter writer = new StreamWriter(Path.Combine(filePath, "InputDevices.xml"));
-                XmlSerializer xmls = new XmlSerializer(typeof(InputDevices));
+            // Written to a temporary file that then replaces the old one, so a failed save leaves
+            // the old file whole; the error reaches the caller.
+            string file = Path.Combine(filePath, "InputDevices.xml");
+            XmlSerializer xmls = new XmlSerializer(typeof(InputDevices));
 
+            using (StreamWriter writer = new StreamWriter(file + ".tmp"))
                 xmls.Serialize(writer, this);
-                writer.Close();
-            }
-            catch
-            {
-   
-            }
-
+            if (File.Exists(file))
+                File.Replace(file + ".tmp", file, null);
+            else
+                File.Move(file + ".tmp", file);
         }
     }
 }

@@ -89,23 +89,21 @@ namespace JaldeTia.Settings
 
         public void Save()
         {
-            try
+            string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
+            if (!Directory.Exists(filePath))
             {
-                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "My Maxxyz Files", "JaldeTia");
-                if (!Directory.Exists(filePath))
-                {
-                    Directory.CreateDirectory(filePath);
-                }
-                
-                // The file is truncated before writing, and errors are swallowed, so a failed save
-                // can leave it damaged with no notice.
-                StreamWriter writer = new StreamWriter(Path.Combine(filePath, "UserSettings.xml"));
+                Directory.CreateDirectory(filePath);
+            }
+
+            // Written to a temporary file that then replaces the old one, so a failed save leaves
+            // the old file whole; the error reaches the caller.
+            string file = Path.Combine(filePath, "UserSettings.xml");
+            using (StreamWriter writer = new StreamWriter(file + ".tmp"))
                 serial.Serialize(writer, this);
-                writer.Close();
-            }
-            catch
-            {
-            }
+            if (File.Exists(file))
+                File.Replace(file + ".tmp", file, null);
+            else
+                File.Move(file + ".tmp", file);
         }
     }
 }
