@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 
 namespace JaldeTia.Settings.Parameters
@@ -66,9 +67,9 @@ namespace JaldeTia.Settings.Parameters
                 return;
             // Iterate the Properties of the destination instance and  
             // populate them from their source counterparts  
-            var destProperties = destType.GetProperties();
-            // Properties are written in reflection order, so a range-checked property may be set
-            // before the hidden bounds it depends on and be ignored.
+            var destProperties = destType.GetProperties().OrderBy(p => p.GetCustomAttribute<BrowsableAttribute>()?.Browsable != false);
+            // Hidden properties (the bounds) are written first, then the rest in reflection order,
+            // so a range-checked property is checked against the bounds copied with it.
             foreach (var destinationProperty in destProperties)
             {
                 // Defaults to the type's zero value, or null for reference types, if the source
