@@ -22,8 +22,10 @@ namespace SharpDX.DirectInput
         public bool[] Buttons { get; set; } = new bool[0];
     }
 
-    public class DirectInput
+    public class DirectInput : IDisposable
     {
+        public void Dispose() { }
+
         /// <summary>Stand-in: the game controllers plugged into this machine.</summary>
         public static List<DeviceInstance> Attached { get; } = new List<DeviceInstance>();
 

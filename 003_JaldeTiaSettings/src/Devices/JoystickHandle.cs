@@ -203,11 +203,13 @@ namespace JaldeTia.Settings.Devices
 
             joystick.Unacquire();
 
-            // reset flag and detach timer handler
+            // reset flag, stop the timer, forget the last state and detach timer handler
             acquiring = false;
+            joystickTimer.Enabled = false;
+            stateOld = null;
 
             // Removing a fresh delegate works because delegate equality compares target and
-            // method. The timer itself stays enabled and ticks with no handler.
+            // method.
             joystickTimer.Tick -= new EventHandler(timer_joystick_Tick);
         }
 
@@ -232,12 +234,11 @@ namespace JaldeTia.Settings.Devices
             // make a collection for the joysticks
             Collection<DeviceInstance> joysticksCollection = new Collection<DeviceInstance>();
 
-            // create DirectInput object
-            DirectInput directInput = new DirectInput();
-
-            // enumerate all game controllers in the system and add them to the collection
-            foreach (var deviceInstance in directInput.GetDevices(SharpDX.DirectInput.DeviceClass.GameControl, DeviceEnumerationFlags.AllDevices))
-                joysticksCollection.Add(deviceInstance);
+            // create DirectInput object, released once the devices are listed
+            using (DirectInput directInput = new DirectInput())
+                // enumerate all game controllers in the system and add them to the collection
+                foreach (var deviceInstance in directInput.GetDevices(SharpDX.DirectInput.DeviceClass.GameControl, DeviceEnumerationFlags.AllDevices))
+                    joysticksCollection.Add(deviceInstance);
 
             // return the collection
             return joysticksCollection;
