@@ -717,7 +717,7 @@ namespace Sample_BASS
 
 
                 // Only the first dropped file is used, and only if it is .mp3 or .wav; the dialog
-                // in OpenFile also allows .m4a. Errors while adding are swallowed.
+                // in OpenFile also allows .m4a. An error while adding is shown.
                 if (files.Length > 0)
                 {
                     string fileName = files[0];
@@ -730,8 +730,9 @@ namespace Sample_BASS
                         {
                             AddFileToPlaylist(fileName);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            MessageBox.Show(ex.Message, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                         }
                     }
                 }
