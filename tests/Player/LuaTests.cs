@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -100,6 +100,11 @@ namespace Tests.Player
             File.WriteAllText(Path.Combine(dir, "p6bad.lua"), "error(\"bad\")");
             await new LUAEngine().LuaCmd($"local ok = pcall(ExecFile, \"p6bad.lua\") OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
             Assert.Equal("/ok 0", Receive());
+
+            // A missing file is reported as Test reports it, and the report is not run as Lua.
+            string output = EngineTests.Capture(() => new LUAEngine().LuaCmd("ExecFile(\"missing.lua\")").ContinueWith(t => { }).Wait());
+            Assert.Contains("Error: File not found: ", output);
+            Assert.DoesNotContain("[string", output);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -154,10 +154,12 @@ namespace RALMEFEN.LuaEngine
             }
             string fileName = lua.ToString(1);
             LUAEngine luaEngine = GetInstance(luaState);
-            // The file is read as Test reads it and run as a nested chunk on the running script's
+            // A missing file is reported by Test, and the calling script goes on. A file that
+            // exists is read as Test reads it and run as a nested chunk on the running script's
             // thread, so the Lua state is never used by two threads at once. Its error is raised
             // in the calling script.
-            if (lua.DoString(luaEngine.ReadLuaFile(fileName))) lua.Error();
+            if (!File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts", fileName))) luaEngine.Test(fileName);
+            else if (lua.DoString(luaEngine.ReadLuaFile(fileName))) lua.Error();
             return 0;
         }
 
