@@ -58,10 +58,10 @@ namespace JaldeTia.Settings
                         {
                             if (i != 0)
                                 result += ",";
-                            int isString = Convert.ToInt32(item.PropertyType == typeof(string));
-                            if (isString != 0) result += "\"";
+                            bool isString = item.PropertyType == typeof(string);
+                            if (isString) result += "\"";
                             result += item.GetValue(fParameters.Value);
-                            if (isString != 0) result += "\"";
+                            if (isString) result += "\"";
                             ++i;
                         }
                     }
