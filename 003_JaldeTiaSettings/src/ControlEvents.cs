@@ -25,7 +25,7 @@ namespace JaldeTia.Settings
         {
             foreach (var p in typeof(ControlEvents).GetProperties().Where(x => x.PropertyType == typeof(Function)))
             {
-                if (((Function)p.GetValue(this)) != null)
+                if (p.GetValue(this) != null)
                     return true;
             }
 
