@@ -59,7 +59,7 @@ namespace JaldeTia.Settings.Devices
                     controlType = ControlType.Button;
                     // DirectInput names can carry embedded NUL padding, which is stripped for
                     // display.
-                    originalObjectName = obj.Name.ToString().Replace("\0","");
+                    originalObjectName = obj.Name.Replace("\0","");
                     controlNumber = obj.ObjectId.InstanceNumber;
                     // Shown numbering is 1-based while controlNumber keeps DirectInput's 0-based
                     // index. Example: instance 0 gives "Button01".
