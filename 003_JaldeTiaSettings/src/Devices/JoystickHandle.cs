@@ -266,12 +266,11 @@ namespace JaldeTia.Settings.Devices
                     // come from the same device.
                     if (state.Buttons[i] != stateOld.Buttons[i])
                     {
-                        bool result = state.Buttons[i];
                         if (ControlChanged != null)
                             ControlChanged(this, new JoystickControlChangedEventArgs()
                             {
                                 buttonId = i,
-                                pressed = result,
+                                pressed = state.Buttons[i],
                                 control = (dev == null) ? null : dev.controls.FirstOrDefault(x => (x.controlType == ControlType.Button) && (x.controlNumber == i))
                             });
 
