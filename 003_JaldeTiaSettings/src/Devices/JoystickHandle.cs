@@ -101,7 +101,7 @@ namespace JaldeTia.Settings.Devices
                 // The device list is built once on first access; devices plugged in later need a
                 // rebuild to appear.
                 if (_joystickHandleList == null)
-                    GetJoystickHandleList();
+                    BuildJoystickHandleList();
                 return _joystickHandleList;
             }
         }
@@ -151,7 +151,7 @@ namespace JaldeTia.Settings.Devices
         }
 
 
-        private static void GetJoystickHandleList()
+        private static void BuildJoystickHandleList()
         {
             _joystickHandleList = new List<JoystickHandle>();
 
