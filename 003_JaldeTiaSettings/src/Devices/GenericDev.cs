@@ -65,11 +65,11 @@ namespace JaldeTia.Settings.Devices
             // Selects events by name prefix, so ControlEvents property names must start with "On"
             // plus the ControlType name. Example: Button gives OnButtonDown, OnButtonDown_Shift,
             // OnButtonUp, OnButtonUp_Shift, sorted by name.
-            String FunctionNameStartsWith = "On" + controlType.ToString(); //"OnButton", or "OnFader"
+            String eventNamePrefix = "On" + controlType.ToString(); //"OnButton", or "OnFader"
 
             Function f;
             //Find with linq all properties in events object that starts with "On"
-            foreach (var p in typeof(ControlEvents).GetProperties().Where(x => x.Name.StartsWith(FunctionNameStartsWith)).OrderBy(x => x.Name))
+            foreach (var p in typeof(ControlEvents).GetProperties().Where(x => x.Name.StartsWith(eventNamePrefix)).OrderBy(x => x.Name))
             {
                 f = (Function)p.GetValue(events);
 
