@@ -5,7 +5,7 @@ public class ConsoleConfigSink : IConsoleConfig
 {
 	public ConsoleConfigSink()
 	{
-		OptionEventRegistry.smethod_0("MyConsoleConfig_NotifyDevice", typeof(IConsoleConfig), "NotifyDevice", string.Empty, this);
+		OptionEventRegistry.Subscribe("MyConsoleConfig_NotifyDevice", typeof(IConsoleConfig), "NotifyDevice", string.Empty, this);
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ public class LogicCueListSink : ILogicCueListEvent
 {
 	public LogicCueListSink()
 	{
-		OptionEventRegistry.smethod_0("MyLogicCueListEvent_CueListResynch", typeof(ILogicCueListEvent), "CueListResynch", string.Empty, this);
+		OptionEventRegistry.Subscribe("MyLogicCueListEvent_CueListResynch", typeof(ILogicCueListEvent), "CueListResynch", string.Empty, this);
 	}
 
 	/// <summary>

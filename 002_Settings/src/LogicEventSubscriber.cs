@@ -6,7 +6,7 @@ public class LogicEventSubscriber : ILogicEvent2
 {
 	public LogicEventSubscriber()
 	{
-		OptionEventRegistry.smethod_0("WelvaLin.Talralin.Console.TalralinConsoleLogicSubscriber.Resynch subscription", typeof(ILogicEvent2), "Resynch", string.Empty, this);
+		OptionEventRegistry.Subscribe("WelvaLin.Talralin.Console.TalralinConsoleLogicSubscriber.Resynch subscription", typeof(ILogicEvent2), "Resynch", string.Empty, this);
 	}
 
 	/// <summary>

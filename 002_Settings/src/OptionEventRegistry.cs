@@ -7,7 +7,7 @@ using EventSystemLib;
 /// </summary>
 public class OptionEventRegistry
 {
-    public static void smethod_0(string subscriptionName, Type interfaceType, string methodName, string criteria, object subscriber)
+    public static void Subscribe(string subscriptionName, Type interfaceType, string methodName, string criteria, object subscriber)
     {
         IEventSubscription subscription = new EventSubscription();
         subscription.SubscriptionName = subscriptionName;

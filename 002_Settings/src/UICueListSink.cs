@@ -5,7 +5,7 @@ public class UICueListSink : IUICueListEvent
 {
 	public UICueListSink()
 	{
-		OptionEventRegistry.smethod_0("MyUICueListEvent_CueListRefresh", typeof(IUICueListEvent), "CueListRefresh", string.Empty, this);
+		OptionEventRegistry.Subscribe("MyUICueListEvent_CueListRefresh", typeof(IUICueListEvent), "CueListRefresh", string.Empty, this);
 	}
 
 	/// <summary>
