@@ -5,7 +5,7 @@ public class ConsoleConfigSink : IConsoleConfig
 {
 	public ConsoleConfigSink()
 	{
-		OptionEventRegistry.Subscribe("MyConsoleConfig_NotifyDevice", typeof(IConsoleConfig), "NotifyDevice", string.Empty, this);
+		EventRegistry.Subscribe("MyConsoleConfig_NotifyDevice", typeof(IConsoleConfig), "NotifyDevice", string.Empty, this);
 	}
 
 	/// <summary>

@@ -9,8 +9,8 @@ public class ConsoleInputSubscriber : IConsoleInput
 	/// </summary>
 	public ConsoleInputSubscriber()
 	{
-		OptionEventRegistry.Subscribe("WelvaLin.Talralin.Console.ChannelVisualisationSubscriber.NotifyButton subscription", typeof(IConsoleInput), "NotifyButton", "", this);
-		OptionEventRegistry.Subscribe("WelvaLin.Talralin.Console.ChannelVisualisationSubscriber.NotifySlider subscription", typeof(IConsoleInput), "NotifySlider", "", this);
+		EventRegistry.Subscribe("WelvaLin.Talralin.Console.ChannelVisualisationSubscriber.NotifyButton subscription", typeof(IConsoleInput), "NotifyButton", "", this);
+		EventRegistry.Subscribe("WelvaLin.Talralin.Console.ChannelVisualisationSubscriber.NotifySlider subscription", typeof(IConsoleInput), "NotifySlider", "", this);
 	}
 
 	/// <summary>

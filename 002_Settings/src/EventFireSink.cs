@@ -6,7 +6,7 @@ public class EventFireSink : IEventHandler
 	public EventFireSink()
 	{
 		// The only method named here is FireEvent.
-		OptionEventRegistry.Subscribe("MyEventHandler_FireEvent", typeof(IEventHandler), "FireEvent", string.Empty, this);
+		EventRegistry.Subscribe("MyEventHandler_FireEvent", typeof(IEventHandler), "FireEvent", string.Empty, this);
 	}
 
 	public void FireEvent(Guid riid, string methodName, object parameters, object parameterValues)

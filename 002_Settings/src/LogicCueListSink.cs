@@ -5,7 +5,7 @@ public class LogicCueListSink : ILogicCueListEvent
 {
 	public LogicCueListSink()
 	{
-		OptionEventRegistry.Subscribe("MyLogicCueListEvent_CueListResynch", typeof(ILogicCueListEvent), "CueListResynch", string.Empty, this);
+		EventRegistry.Subscribe("MyLogicCueListEvent_CueListResynch", typeof(ILogicCueListEvent), "CueListResynch", string.Empty, this);
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ public class LogicEventSubscriber : ILogicEvent2
 {
 	public LogicEventSubscriber()
 	{
-		OptionEventRegistry.Subscribe("WelvaLin.Talralin.Console.TalralinConsoleLogicSubscriber.Resynch subscription", typeof(ILogicEvent2), "Resynch", string.Empty, this);
+		EventRegistry.Subscribe("WelvaLin.Talralin.Console.TalralinConsoleLogicSubscriber.Resynch subscription", typeof(ILogicEvent2), "Resynch", string.Empty, this);
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ internal class OptionChangedListener : SynchronizationEventsLib.IGlobalEvent
     {
         // Registration runs in the constructor and passes this instance, so each new listener is
         // handed over as the handler.
-        OptionEventRegistry.Subscribe(@"MyGlobalEvent_OptionChanged", typeof(SynchronizationEventsLib.IGlobalEvent), "OptionChanged", string.Empty, this);
+        EventRegistry.Subscribe(@"MyGlobalEvent_OptionChanged", typeof(SynchronizationEventsLib.IGlobalEvent), "OptionChanged", string.Empty, this);
     }
 
     #region IGlobalEvent implementation

@@ -5,7 +5,7 @@ public class UICueListSink : IUICueListEvent
 {
 	public UICueListSink()
 	{
-		OptionEventRegistry.Subscribe("MyUICueListEvent_CueListRefresh", typeof(IUICueListEvent), "CueListRefresh", string.Empty, this);
+		EventRegistry.Subscribe("MyUICueListEvent_CueListRefresh", typeof(IUICueListEvent), "CueListRefresh", string.Empty, this);
 	}
 
 	/// <summary>

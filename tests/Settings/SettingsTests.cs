@@ -254,7 +254,7 @@ public class SettingsTests
     public void DeviceNotifier_SendsAddThenDrop()
     {
         var recorder = new DeviceRecorder();
-        OptionEventRegistry.Subscribe("test", typeof(IConsoleConfig), "NotifyDevice", "", recorder);
+        EventRegistry.Subscribe("test", typeof(IConsoleConfig), "NotifyDevice", "", recorder);
         new DeviceNotifier("Pad", "Gamepad", 3).NotifyDrop();
         Assert.Equal(new[] { "Add", "Drop" }, recorder.Sent.Select(x => (string)x.Attribute("event")));
         foreach (var x in recorder.Sent)

@@ -5,7 +5,7 @@ using EventSystemLib;
 /// Stores a subscription with the event system, so that a call fired on the console's event class
 /// for that interface and method reaches the subscriber.
 /// </summary>
-public class OptionEventRegistry
+public class EventRegistry
 {
     public static void Subscribe(string subscriptionName, Type interfaceType, string methodName, string criteria, object subscriber)
     {
