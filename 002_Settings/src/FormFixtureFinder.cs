@@ -492,8 +492,7 @@ public partial class FormFixtureFinder : UserControl
             if (selectedFix != null)
             {
                 // Only the fixture folder name is copied, not the mode.
-                string fixString = selectedFix.fileName;
-                Clipboard.SetText(fixString);
+                Clipboard.SetText(selectedFix.fileName);
                 this.btn_copyName.Text = "Copied!";
             }
         }
