@@ -218,8 +218,8 @@ public partial class FormFixtureFinder : UserControl
                             {
                                 // A non-numeric offset throws here, and the caller's catch then
                                 // skips that mode.
-                                int offset = Int32.Parse(channel.Attribute("offset").Value.ToString());
-                                string ID = channel.Attribute("ID").Value.ToString();
+                                int offset = Int32.Parse(channel.Attribute("offset").Value);
+                                string ID = channel.Attribute("ID").Value;
 
                                 if ((offset + 1) > channelsNum)
                                 {
@@ -269,8 +269,8 @@ public partial class FormFixtureFinder : UserControl
                         {
                             if (channel.Attribute("offset") != null && channel.Attribute("ID") != null)
                             {
-                                int offset = Int32.Parse(channel.Attribute("offset").Value.ToString());
-                                string ID = channel.Attribute("ID").Value.ToString();
+                                int offset = Int32.Parse(channel.Attribute("offset").Value);
+                                string ID = channel.Attribute("ID").Value;
                                 // SortedList.Add throws on a duplicate offset. The caller's catch
                                 // then leaves nothing listed for that mode.
                                 sortedResult.Add(offset, (offset + 1).ToString() + ". " + ID);
