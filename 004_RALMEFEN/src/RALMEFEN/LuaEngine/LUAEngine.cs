@@ -22,7 +22,7 @@ namespace RALMEFEN.LuaEngine
         /// <summary>
         /// Name of the last script file loaded, used in the Alert title.
         /// </summary>
-        private string string_0;
+        private string _lastFileName;
         /// <summary>
         /// Registered delegates, kept alive for as long as the Lua state can call them.
         /// </summary>
@@ -176,7 +176,7 @@ namespace RALMEFEN.LuaEngine
             LUAEngine luaEngine = GetInstance(luaState);
             // The message box is shown through the current thread's dispatcher, and the script
             // waits until it is closed.
-            luaEngine.method_7(message);
+            luaEngine.ShowAlert(message);
             return 0;
         }
 
@@ -192,7 +192,7 @@ namespace RALMEFEN.LuaEngine
             float seconds = (float)lua.ToNumber(1);
             LUAEngine luaEngine = GetInstance(luaState);
             // Blocks the script thread until the delay ends; the script's later steps wait for it.
-            luaEngine.method_8(seconds).GetAwaiter().GetResult();
+            luaEngine.SleepAsync(seconds).GetAwaiter().GetResult();
             return 0;
         }
 
@@ -209,7 +209,7 @@ namespace RALMEFEN.LuaEngine
             int channel = (int)lua.ToNumber(1);
             string note = lua.ToString(2);
             LUAEngine luaEngine = GetInstance(luaState);
-            luaEngine.method_4(channel, note);
+            luaEngine.SendNoteOn(channel, note);
             return 0;
         }
 
@@ -225,7 +225,7 @@ namespace RALMEFEN.LuaEngine
             int channel = (int)lua.ToNumber(1);
             string note = lua.ToString(2);
             LUAEngine luaEngine = GetInstance(luaState);
-            luaEngine.method_2(channel, note);
+            luaEngine.SendNoteOff(channel, note);
             return 0;
         }
 
@@ -598,8 +598,8 @@ namespace RALMEFEN.LuaEngine
                     // sends a message for note number 0.
                     return 0;
                 }
-                string[] array2 = new string[12] { "C", "C#", "D", "D#", "E", "F", "F#", "G", "G#", "A", "A#", "B" };
-                int num = array2.ToList().IndexOf(item);
+                string[] noteNames = new string[12] { "C", "C#", "D", "D#", "E", "F", "F#", "G", "G#", "A", "A#", "B" };
+                int num = noteNames.ToList().IndexOf(item);
                 if (num == -1)
                 {
                     Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
@@ -620,17 +620,17 @@ namespace RALMEFEN.LuaEngine
             return 0;
         }
 
-        private void method_4(int arg1, string arg2)
+        private void SendNoteOn(int channel, string note)
         {
             // With no open output device the call returns silently and the script gets no error.
             if (BassMidiPlayer._outDevice == null || !BassMidiPlayer._outDevice.IsOpened) return;
             try
             {
-                byte b = (byte)getNumberFromMidiNote(arg2);
+                byte b = (byte)getNumberFromMidiNote(note);
                 // Status 144 is MIDI Note On with a fixed velocity of 65; the channel number is
                 // cast straight to a byte.
-                MidiShortMessage midiShortMessage = new MidiShortMessage((MIDIStatus)144, (byte)arg1, b, (byte)65, 1L);
-                Console.WriteLine("Midi Send NoteOn " + arg2 + " Sended");
+                MidiShortMessage midiShortMessage = new MidiShortMessage((MIDIStatus)144, (byte)channel, b, (byte)65, 1L);
+                Console.WriteLine("Midi Send NoteOn " + note + " Sended");
                 BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, midiShortMessage);
             }
             catch (Exception ex)
@@ -643,15 +643,15 @@ namespace RALMEFEN.LuaEngine
             }
         }
 
-        private void method_2(int arg1, string arg2)
+        private void SendNoteOff(int channel, string note)
         {
             if (BassMidiPlayer._outDevice == null || !BassMidiPlayer._outDevice.IsOpened) return;
             try
             {
-                byte b = (byte)getNumberFromMidiNote(arg2);
+                byte b = (byte)getNumberFromMidiNote(note);
                 // Status 128 is MIDI Note Off.
-                MidiShortMessage msg = new MidiShortMessage((MIDIStatus)128, (byte)arg1, b, (byte)65, 0L);
-                Console.WriteLine("Midi Send NoteOff " + arg2 + " Sended");
+                MidiShortMessage msg = new MidiShortMessage((MIDIStatus)128, (byte)channel, b, (byte)65, 0L);
+                Console.WriteLine("Midi Send NoteOff " + note + " Sended");
                 // The Note Off is sent on a new thread that nobody waits for, so the script
                 // continues before the message goes out and the catch below sees only errors
                 // raised before the thread starts.
@@ -669,9 +669,9 @@ namespace RALMEFEN.LuaEngine
             }
         }
 
-        public void Test(string string_1)
+        public void Test(string fileName)
         {
-            if (!string.IsNullOrEmpty(string_1))
+            if (!string.IsNullOrEmpty(fileName))
             {
                 // Scripts resolve relative to Documents\ShowTimePlayer\Lua\Scripts; the folder is
                 // created on first use, and the file is then reported as missing.
@@ -681,27 +681,27 @@ namespace RALMEFEN.LuaEngine
                     Directory.CreateDirectory(personalDataTime);
                     Console.WriteLine("Directory create: " + personalDataTime);
                 }
-                string text2 = Path.Combine(personalDataTime, string_1);
-                if (!File.Exists(text2))
+                string filePath = Path.Combine(personalDataTime, fileName);
+                if (!File.Exists(filePath))
                 {
-                    Console.WriteLine("Error: File not found: " + text2);
+                    Console.WriteLine("Error: File not found: " + filePath);
                     Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
-                        MessageBox.Show("Error: File not found: " + text2, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
+                        MessageBox.Show("Error: File not found: " + filePath, "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);
                     });
                     return;
                 }
-                string string1 = File.ReadAllText(text2);
+                string script = File.ReadAllText(filePath);
                 // The file name is kept so that Alert can show it in its title; it stays set for
                 // later commands until another file is run.
-                string_0 = string_1;
-                ExecLua(string1);
+                _lastFileName = fileName;
+                ExecLua(script);
             }
         }
 
-        public string ReadLuaFile(string string_1)
+        public string ReadLuaFile(string fileName)
         {
-            if (!string.IsNullOrEmpty(string_1))
+            if (!string.IsNullOrEmpty(fileName))
             {
                 string personalDataTime = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts");
                 if (!Directory.Exists(personalDataTime))
@@ -712,21 +712,21 @@ namespace RALMEFEN.LuaEngine
                     // tell them from file contents by type.
                     return ("Directory create: " + personalDataTime);
                 }
-                string text2 = Path.Combine(personalDataTime, string_1);
-                if (!File.Exists(text2))
+                string filePath = Path.Combine(personalDataTime, fileName);
+                if (!File.Exists(filePath))
                 {
-                    Console.WriteLine("Error: File not found: " + text2);
-                    return "Error: File not found: " + text2;
+                    Console.WriteLine("Error: File not found: " + filePath);
+                    return "Error: File not found: " + filePath;
                 }
-                string string1 = File.ReadAllText(text2);
-                string_0 = string_1;
-                return string1;
+                string script = File.ReadAllText(filePath);
+                _lastFileName = fileName;
+                return script;
             }
             // An empty or null name returns an empty string without touching the disk.
             return "";
         }
 
-        public async Task LuaCmd(string string_1)
+        public async Task LuaCmd(string script)
         {
             // The semaphore lets one command run at a time; later callers queue on WaitAsync until
             // the current one releases it.
@@ -738,7 +738,7 @@ namespace RALMEFEN.LuaEngine
                     await _currentTask.ConfigureAwait(false);
                 }
                 _isRunning = true;
-                _currentTask = ExecLua(string_1);
+                _currentTask = ExecLua(script);
                 await _currentTask.ConfigureAwait(false);
             }
             finally
@@ -749,7 +749,7 @@ namespace RALMEFEN.LuaEngine
             }
         }
 
-        public async Task ExecLua(string string_1)
+        public async Task ExecLua(string script)
         {
             try
             {
@@ -759,7 +759,7 @@ namespace RALMEFEN.LuaEngine
                 {
                     // DoString returns true on an error and leaves its message on the stack; it is
                     // thrown so that the catch below shows it.
-                    if (_luaState.DoString(string_1))
+                    if (_luaState.DoString(script))
                     {
                         string error = _luaState.ToString(-1);
                         _luaState.Pop(1);
@@ -785,21 +785,21 @@ namespace RALMEFEN.LuaEngine
             }
         }
 
-        public async Task method_8(float float_0)
+        public async Task SleepAsync(float seconds)
         {
             // Seconds are converted to whole milliseconds with truncation: 0.3 gives 300 ms and
             // 0.0004 gives 0. A negative time waits no time.
-            await Task.Delay(Math.Max(0, (int)(float_0 * 1000d)));
+            await Task.Delay(Math.Max(0, (int)(seconds * 1000d)));
         }
 
-        public void method_7(string string_1)
+        public void ShowAlert(string message)
         {
             // The title carries the name of the last file run through Test or ReadLuaFile; before
             // any file has run it is plain "Alert".
-            string title = string_0 != null ? $"Alert ({string_0})" : "Alert";
+            string title = _lastFileName != null ? $"Alert ({_lastFileName})" : "Alert";
             Dispatcher.CurrentDispatcher.Invoke(() =>
             {
-                MessageBox.Show(string_1, title);
+                MessageBox.Show(message, title);
             });
         }
 
