@@ -629,7 +629,7 @@ namespace RALMEFEN.LuaEngine
                 byte b = (byte)getNumberFromMidiNote(note);
                 // Status 144 is MIDI Note On with a fixed velocity of 65; the channel number is
                 // cast straight to a byte.
-                MidiShortMessage midiShortMessage = new MidiShortMessage((MIDIStatus)144, (byte)channel, b, (byte)65, 1L);
+                MidiShortMessage midiShortMessage = new MidiShortMessage(MIDIStatus.NoteOn, (byte)channel, b, 65, 1L);
                 Console.WriteLine("Midi Send NoteOn " + note + " Sended");
                 BassMidiPlayer.SendMidiMessage(BassMidiPlayer._outDevice, midiShortMessage);
             }
@@ -650,7 +650,7 @@ namespace RALMEFEN.LuaEngine
             {
                 byte b = (byte)getNumberFromMidiNote(note);
                 // Status 128 is MIDI Note Off.
-                MidiShortMessage msg = new MidiShortMessage((MIDIStatus)128, (byte)channel, b, (byte)65, 0L);
+                MidiShortMessage msg = new MidiShortMessage(MIDIStatus.NoteOff, (byte)channel, b, 65, 0L);
                 Console.WriteLine("Midi Send NoteOff " + note + " Sended");
                 // The Note Off is sent on a new thread that nobody waits for, so the script
                 // continues before the message goes out and the catch below sees only errors
