@@ -101,7 +101,7 @@ namespace Tests.Player
             await new LUAEngine().LuaCmd($"local ok = pcall(ExecFile, \"p6bad.lua\") OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
             Assert.Equal("/ok 0", Receive());
 
-            // A missing file is reported as Test reports it, and the report is not run as Lua.
+            // A missing file is reported as ExecLuaFile reports it, and the report is not run as Lua.
             string output = EngineTests.Capture(() => new LUAEngine().LuaCmd("ExecFile(\"missing.lua\")").ContinueWith(t => { }).Wait());
             Assert.Contains("Error: File not found: ", output);
             Assert.DoesNotContain("[string", output);

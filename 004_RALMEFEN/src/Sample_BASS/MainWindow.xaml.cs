@@ -2252,7 +2252,7 @@ namespace Sample_BASS
 
                 string tempLuaFile = Path.GetFileName(dlg.FileName);
                 MainTextBox.Text = lua.ReadLuaFile(tempLuaFile);
-                lua.Test(tempLuaFile);
+                lua.ExecLuaFile(tempLuaFile);
             }
         }
 

@@ -154,11 +154,11 @@ namespace RALMEFEN.LuaEngine
             }
             string fileName = lua.ToString(1);
             LUAEngine luaEngine = GetInstance(luaState);
-            // A missing file is reported by Test, and the calling script goes on. A file that
-            // exists is read as Test reads it and run as a nested chunk on the running script's
+            // A missing file is reported by ExecLuaFile, and the calling script goes on. A file that
+            // exists is read as ExecLuaFile reads it and run as a nested chunk on the running script's
             // thread, so the Lua state is never used by two threads at once. Its error is raised
             // in the calling script.
-            if (!File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts", fileName))) luaEngine.Test(fileName);
+            if (!File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts", fileName))) luaEngine.ExecLuaFile(fileName);
             else if (lua.DoString(luaEngine.ReadLuaFile(fileName))) lua.Error();
             return 0;
         }
@@ -669,7 +669,7 @@ namespace RALMEFEN.LuaEngine
             }
         }
 
-        public void Test(string fileName)
+        public void ExecLuaFile(string fileName)
         {
             if (!string.IsNullOrEmpty(fileName))
             {
@@ -794,7 +794,7 @@ namespace RALMEFEN.LuaEngine
 
         public void ShowAlert(string message)
         {
-            // The title carries the name of the last file run through Test or ReadLuaFile; before
+            // The title carries the name of the last file run through ExecLuaFile or ReadLuaFile; before
             // any file has run it is plain "Alert".
             string title = _lastFileName != null ? $"Alert ({_lastFileName})" : "Alert";
             Dispatcher.CurrentDispatcher.Invoke(() =>
