@@ -142,9 +142,9 @@ namespace Sample_BASS
         public RALMEFEN.ViewModel.Button_Toggle buttonToggle;
         public RALMEFEN.Onyx.OnyxClass onyxClass;
         private RALMEFEN.View.SelectCueDictionary SLD;
-        private MpcConnector _gclass;
+        private MpcConnector _mpcconnector;
         private OnyConnector _onyconnector;
-        private ShowPlayerSettings _gclass2;
+        private ShowPlayerSettings _showplayersettings;
         private bool OnyxClassInit = false;
         private Dictionary<DataPoint, DispatcherTimer> _timers = new Dictionary<DataPoint, DispatcherTimer>();
 
@@ -592,10 +592,10 @@ namespace Sample_BASS
             // settings.
             if (RALMEFEN.Properties.Settings.Default.Plugin_ONYX)
             {
-                MpcConnector gClass = new MpcConnector();
+                MpcConnector mpcConnector = new MpcConnector();
                 OnyConnector onyConnector = new OnyConnector();
-                ShowPlayerSettings gClass2 = new ShowPlayerSettings();
-                onyxClass = new RALMEFEN.Onyx.OnyxClass(gClass, onyConnector, gClass2);
+                ShowPlayerSettings showPlayerSettings = new ShowPlayerSettings();
+                onyxClass = new RALMEFEN.Onyx.OnyxClass(mpcConnector, onyConnector, showPlayerSettings);
             }
         }
         #endregion
@@ -2726,7 +2726,7 @@ namespace Sample_BASS
         }
         private void ONyCueClearAllBtn(object sender, RoutedEventArgs e)
         {
-            OnyxClass onyx = new OnyxClass(_gclass, _onyconnector, _gclass2);
+            OnyxClass onyx = new OnyxClass(_mpcconnector, _onyconnector, _showplayersettings);
             onyx.InitOnyx();
         }
         public void HighlightRow(TimeSpan point, TimeSpan endPoint)
