@@ -7,7 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using RALMEFEN;
-using RALMEFEN.MidiTimeCode;
+using MTCTimecode;
 using RALMEFEN.Model;
 using RALMEFEN.Properties;
 using Sample_BASS;
@@ -230,7 +230,7 @@ namespace Tests.Player
         {
             Open(3);
             BassMidiPlayer._outDevice = null;
-            MIDITINECODEGenerator generator = new MIDITINECODEGenerator(BassMidiPlayer._outDevice, 1);
+            MidiTimecodeOut generator = new MidiTimecodeOut(BassMidiPlayer._outDevice, 1);
             BassMidiPlayer.StartDevice(0);
             Engine.Play();
             // The stream stands still under the playing engine, so every tick reads 1.66 s.

@@ -4,7 +4,7 @@ using Bespoke.Osc;
 using RALMEFEN;
 using RALMEFEN.Dialogs;
 using RALMEFEN.LuaEngine;
-using RALMEFEN.MidiTimeCode;
+using MTCTimecode;
 using RALMEFEN.Resolume;
 using RALMEFEN.Tabs;
 using RALMEFEN.ViewModel;
@@ -132,7 +132,7 @@ namespace Sample_BASS
         bool Sendedmidi = true;
         bool licenable = false;
         int liccount = 0;
-        MIDITINECODEGenerator mtcSender;
+        MidiTimecodeOut mtcSender;
         public event Action<bool> CheckEditPlayChanged;
 
         #endregion
@@ -486,7 +486,7 @@ namespace Sample_BASS
                 {
                     // Created only when timecode is enabled at startup. MidiSettings_click hooks
                     // it to settings changes only if it exists.
-                    mtcSender = new MIDITINECODEGenerator(BassMidiPlayer._outDevice, RALMEFEN.Properties.Settings.Default.MIDII_FPS);
+                    mtcSender = new MidiTimecodeOut(BassMidiPlayer._outDevice, RALMEFEN.Properties.Settings.Default.MIDII_FPS);
                 }
                 dt.ItemsSource = BassEngine.pointData;
 
