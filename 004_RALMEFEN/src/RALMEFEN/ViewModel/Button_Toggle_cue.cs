@@ -14,7 +14,7 @@ namespace RALMEFEN.ViewModel
     /// Toggle button that sends a MIDI note on when pressed from START and the matching note off
     /// when pressed from STOP, then switches its glyph to match the new state.
     /// </summary>
-    public class Button_Toggle_2 : Button
+    public class Button_Toggle_cue : Button
     {
         /// <summary>
         /// Every instance starts in START, so the first press always sends note on.
@@ -22,7 +22,7 @@ namespace RALMEFEN.ViewModel
         private StateType buttonState = StateType.START;
         public Popup MyPopUp;
 
-        public Button_Toggle_2()
+        public Button_Toggle_cue()
         {
             // ini_popup must run before the handler hookup below, since it creates MyPopUp and the
             // subscription would otherwise hit a null field.

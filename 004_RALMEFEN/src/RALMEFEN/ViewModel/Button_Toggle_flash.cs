@@ -10,7 +10,7 @@ namespace RALMEFEN.ViewModel
     /// Toggle that sends a MIDI note-on on the first click and a note-off on the next, for the note
     /// whose Name, Note and Channel concatenated equal this button's Tag.
     /// </summary>
-    public class Button_Toggle_3 : System.Windows.Controls.Button
+    public class Button_Toggle_flash : System.Windows.Controls.Button
     {
         private enum StateType
         {
@@ -156,7 +156,7 @@ namespace RALMEFEN.ViewModel
         /// <summary>
         /// ini_popup runs before MyPopUp is used, and set_text draws the START glyph.
         /// </summary>
-        public Button_Toggle_3()
+        public Button_Toggle_flash()
         {
 
             this.ini_popup();
