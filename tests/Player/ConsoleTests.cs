@@ -87,7 +87,7 @@ namespace Tests.Player
         public void Playback_FiresOnyxAndGrandMA2CuesItPasses()
         {
             // One second of 8 kHz 8-bit mono silence.
-            string wav = Path.Combine(Path.GetTempPath(), "p7-cues.wav");
+            string wav = Path.Combine(Path.GetTempPath(), "tests-cues.wav");
             using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
             {
                 w.Write(Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + 8000); w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));

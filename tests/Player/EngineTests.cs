@@ -31,7 +31,7 @@ namespace Tests.Player
         /// </summary>
         static string Wav(double seconds)
         {
-            string file = Path.Combine(Path.GetTempPath(), "p5-" + Guid.NewGuid().ToString("N") + ".wav");
+            string file = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N") + ".wav");
             int data = (int)(seconds * 16000);
             using (BinaryWriter w = new BinaryWriter(File.Create(file)))
             {
@@ -66,7 +66,7 @@ namespace Tests.Player
             Assert.Equal(2.5, Engine.ChannelLength, 3);
             Assert.True(Engine.CanPlay);
 
-            Engine.OpenFile(Path.Combine(Path.GetTempPath(), "p5-missing.wav"));
+            Engine.OpenFile(Path.Combine(Path.GetTempPath(), "tests-missing.wav"));
             Assert.False(Engine.CanPlay);
             Assert.Equal(0d, Engine.ChannelLength);
         }
@@ -149,7 +149,7 @@ namespace Tests.Player
         public void WriteDataGrid_ThenLoadDataGrid_GivesSameCues_ForANewTrack()
         {
             Constants.initApp();
-            string show = "p5-" + Guid.NewGuid().ToString("N");
+            string show = "tests-" + Guid.NewGuid().ToString("N");
             Open(2);
             Filesystem.LoadDataGrid(show);
             Engine.AddPoint("C 4", "a", 1, 1, TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(1), 0);
@@ -167,7 +167,7 @@ namespace Tests.Player
         public void LoadDataGrid_OldPointDataShow_LoadsThroughAddPointOldShow()
         {
             Constants.initApp();
-            string show = "p5-" + Guid.NewGuid().ToString("N");
+            string show = "tests-" + Guid.NewGuid().ToString("N");
             Serializator.Serialize(Constants.pathShows + show + ".dat", new List<PointData>
             {
                 new PointData { Note = "D 3", Comment = "old", Channel = 4, SelectedOption = 1, Point = TimeSpan.FromSeconds(2), EndPoint = TimeSpan.FromSeconds(3), Fade = "0" }
@@ -196,7 +196,7 @@ namespace Tests.Player
         public void PlaylistManager_AddsFileToPlaylist_AndReadsSavedPlaylistsBack()
         {
             string wav = Wav(3);
-            string file = Path.Combine(Path.GetTempPath(), "p5-" + Guid.NewGuid().ToString("N") + ".dat");
+            string file = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N") + ".dat");
             ObservableCollection<Playlist> playlists = new ObservableCollection<Playlist>();
             PlaylistManager manager = new PlaylistManager();
             manager.AddPlaylist(playlists, "Show");

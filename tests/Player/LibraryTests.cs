@@ -32,9 +32,9 @@ namespace Tests.Player
 
             // The text form, four lines a cue, keeps the date and loads into the History tab.
             Directory.CreateDirectory("Scripts");
-            Filesystem.WriteDataHistory("p5-history", history.HistoryData);
+            Filesystem.WriteDataHistory("tests-history", history.HistoryData);
             history.HistoryData.Clear();
-            Filesystem.LoadDataHistory("p5-history");
+            Filesystem.LoadDataHistory("tests-history");
             h = Assert.Single(history.HistoryData);
             Assert.Equal(new object[] { "Intro", "C# 4", 2, new DateTime(2024, 5, 1) }, new object[] { h.Name, h.Note, h.SelectedOption, h.DT });
         }

@@ -92,13 +92,13 @@ namespace Tests.Player
         {
             string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts");
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "p6test.lua"), $"OSCMessage(\"/file\", 7, {Port})");
-            await new LUAEngine().LuaCmd("ExecFile(\"p6test.lua\")");
+            File.WriteAllText(Path.Combine(dir, "tests-exec.lua"), $"OSCMessage(\"/file\", 7, {Port})");
+            await new LUAEngine().LuaCmd("ExecFile(\"tests-exec.lua\")");
             Assert.Equal("/file 7", Receive());
 
             // An error in the file is raised in the script that runs it.
-            File.WriteAllText(Path.Combine(dir, "p6bad.lua"), "error(\"bad\")");
-            await new LUAEngine().LuaCmd($"local ok = pcall(ExecFile, \"p6bad.lua\") OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
+            File.WriteAllText(Path.Combine(dir, "tests-bad.lua"), "error(\"bad\")");
+            await new LUAEngine().LuaCmd($"local ok = pcall(ExecFile, \"tests-bad.lua\") OSCMessage(\"/ok\", ok and 1 or 0, {Port})");
             Assert.Equal("/ok 0", Receive());
 
             // A missing file is reported as ExecLuaFile reports it, and the report is not run as Lua.
