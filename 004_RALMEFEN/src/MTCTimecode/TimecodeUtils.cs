@@ -191,7 +191,7 @@ namespace MTCTimecode
             string returnString;
             if (remainder > 0.0001)
             {
-                double wholePlusPartialSeconds = (double)totalTimeSpan.Seconds + remainder;
+                double wholePlusPartialSeconds = totalTimeSpan.Seconds + remainder;
                 returnString = String.Format("{0:D2}h{1:D2}m{2:00.0000}s",
                     totalTimeSpan.Hours, totalTimeSpan.Minutes, wholePlusPartialSeconds);
             }

@@ -21,7 +21,7 @@ namespace RALMEFEN
             // Assigning Value raises ValueChanged whenever it differs from the slider's current
             // value, so the label is rewritten by the handler. A saved 0 raises no event and keeps
             // the text above. Values outside 0–1000 are clamped by the slider.
-            delaySlider.Value = (double)Properties.Settings.Default.LastSettingTime;
+            delaySlider.Value = Properties.Settings.Default.LastSettingTime;
         }
         private System.Configuration.Configuration
             currentConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);

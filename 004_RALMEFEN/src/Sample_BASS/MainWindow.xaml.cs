@@ -222,7 +222,7 @@ namespace Sample_BASS
 
         protected void UserControl_ButtonClick(object sender, EventArgs e)
         {
-            PlaylistFiles tab = ((PlaylistFiles)(object)e);
+            PlaylistFiles tab = (PlaylistFiles)e;
             if (tab != null && tab.SelectedSong != null)
             {
                 // Timers start before the track and its cues are loaded.
@@ -777,9 +777,9 @@ namespace Sample_BASS
         {
             MidiShortMessage msg;
             if (noteON)
-                msg = new MidiShortMessage(MIDIStatus.NoteOn, (byte)channel, note, (byte)65, 0);// Set channel and note and create a note on msg
+                msg = new MidiShortMessage(MIDIStatus.NoteOn, (byte)channel, note, 65, 0);// Set channel and note and create a note on msg
             else
-                msg = new MidiShortMessage(MIDIStatus.NoteOff, (byte)channel, note, (byte)65, 0);// Set channel and note and create a note off msg
+                msg = new MidiShortMessage(MIDIStatus.NoteOff, (byte)channel, note, 65, 0);// Set channel and note and create a note off msg
             // Each message gets its own new thread, so the caller never waits on the device, and
             // nothing orders one call's send against the next. Note-on and note-off both carry
             // velocity 65.
@@ -1305,7 +1305,7 @@ namespace Sample_BASS
             if (!licenable) checkLic();
             // Delay is in milliseconds, and one millisecond is 10,000 ticks. A Delay of 100 puts
             // the end 0.1 s after Point. The int product holds delays up to 214,748 ms.
-            TimeSpan dual = new TimeSpan((int)(bpm.Delay * 10000));
+            TimeSpan dual = new TimeSpan(bpm.Delay * 10000);
             BassEngine.Instance.AddPoint(bpm.Note, bpm.Comment, Convert.ToInt32(bpm.Channel), bpm.SelectedOption, bpm.Point, bpm.Point + dual, bpm.Delay);
 
         }
@@ -1338,7 +1338,7 @@ namespace Sample_BASS
                 // Uses the same milliseconds-to-ticks step as AddToDt(BPMSelection), so a Fadelbl
                 // of 100 gives a 0.1 s selection. A non-numeric Fadelbl throws and lands in the
                 // catch below.
-                TimeSpan dual = new TimeSpan((int)(Convert.ToInt32(Fadelbl.Text) * 10000));
+                TimeSpan dual = new TimeSpan(Convert.ToInt32(Fadelbl.Text) * 10000);
                 bassEngine.ChannelPosition = temp.Point.TotalSeconds;
                 bassEngine.SelectionBegin = temp.Point;
                 bassEngine.SelectionEnd = temp.Point + dual;
