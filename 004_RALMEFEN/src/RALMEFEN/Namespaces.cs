@@ -1,4 +1,4 @@
-// Namespaces that files import and take nothing from: Notes.xaml.cs (General), Onyx/OnyxClass.cs (Scheduler, CmdClient).
+// Namespaces that files import and take nothing from: Mapping.xaml.cs (General), Onyx/OnyxClass.cs (Scheduler, CmdClient).
 namespace RALMEFEN.General
 {
 }
