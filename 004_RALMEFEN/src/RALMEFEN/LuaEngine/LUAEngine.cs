@@ -154,10 +154,10 @@ namespace RALMEFEN.LuaEngine
             }
             string fileName = lua.ToString(1);
             LUAEngine luaEngine = GetInstance(luaState);
-            // A missing file is reported by ExecLuaFile, and the calling script goes on. A file that
-            // exists is read as ExecLuaFile reads it and run as a nested chunk on the running script's
-            // thread, so the Lua state is never used by two threads at once. Its error is raised
-            // in the calling script.
+            // A missing file is reported by ExecLuaFile, and the calling script goes on. A file
+            // that exists is read as ExecLuaFile reads it and run as a nested chunk on the running
+            // script's thread, so the Lua state is never used by two threads at once. Its error is
+            // raised in the calling script.
             if (!File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ShowTimePlayer", "Lua", "Scripts", fileName))) luaEngine.ExecLuaFile(fileName);
             else if (lua.DoString(luaEngine.ReadLuaFile(fileName))) lua.Error();
             return 0;
